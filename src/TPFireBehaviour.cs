@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class TPFireBehaviour : TPBehaviourTreeNode
+{
+
+    public Transform[] m_weapon;
+    public E_StartWeaponType m_startWeaponType;
+    /// <summary>
+    /// Sends the same start type to every listed weapon; null entries are skipped, but each
+    /// remaining weapon must have a TPWeaponMotion.
+    /// </summary>
+    public override E_BEHAVIOUR_STATUS Execute()
+    {
+        if (m_weapon != null && m_weapon.Length > 0)
+        {
+            TPWeaponMotion tpmotion = null;
+            Transform weapons = null;
+            for (int i = 0; i < m_weapon.Length; i++)
+            {
+                weapons = m_weapon[i];
+
+                if (weapons == null)
+                    continue;
+
+                tpmotion = weapons.GetComponent<TPWeaponMotion>();
+                tpmotion.ManagerWeapon(m_startWeaponType);
+
+            }
+        }
+        // Succeeds even when no weapon is set.
+        return E_BEHAVIOUR_STATUS.SUCCESS;
+    }
+}
