@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using SkillSystem;
 using UnityEngine;
 
 public class TPPlayerPlane : TPPlane

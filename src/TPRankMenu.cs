@@ -357,7 +357,7 @@ public class TPRankMenu : MonoBehaviour {
 		}
 		string playerName = info.name;
 		go.FindChild("Name").GetComponent<UILabel>().text = playerName;
-		TPImageReplaceWord.ShowScore(string.Empty + info.score,go.FindChild("Score").gameObject ,4,2);
+		TPImageReplaceWord.ShowScore(string.Empty + info.score,go.FindChild("Score").gameObject ,4,2,1f);
 	}
 
 

@@ -4,22 +4,7 @@ using System.Collections;
 /// 天赋技能管理器 和 战机技能管理器
 /// </summary>
 
-#region 天赋技能战机技能 枚举常量
-///-------------------------
-/// 天赋技能战机技能枚举常量 
-///-------------------------
 
-public enum SkillType{Passive, Active, SkillError}
-
-public enum SkillReceptor{PlayerPlane,WingPlane}//接收的技能类型，玩家的或者僚机的
-
-public enum SkillPassiveOfPlayer{AddProperty, ClearBullet, ContinueHurt, ResertLife, ResertProtect, AddKKProTime}//被动技能
-public enum SkillActiveOfPlayer{CallFriend, FullScreenHurt, GodDefense, StrengthenButtle}//主动技能
-
-public enum BasicSkillOfWingPlane{GoldAdd, ScoreAdd, FireAdd, GoldFireAdd, GoldScoreAdd, FireScoreAdd, FireScoreGoldAdd1, FireScoreGoldAdd5, FireScoreGoldAdd10}//基本属性加成
-public enum SpecialSkillOfWingPlane{KillBossScoreAdd, BombAdd, StopShot, OneShot, PropProAdd, StopMove, ProtectPer30s, Protect2Count, CreateProtect}//特殊属性加成
-
-#endregion
 
 public class TPSkillManager : MonoBehaviour 
 {

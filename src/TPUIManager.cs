@@ -3,40 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-public enum E_UIType : byte
-{
-    LOGINUI=1,
-    LOADUI,
-    MAINUI,
-    FIGHTUI,
-    QUITUI,
-    REVIVEUI,
-    GAMEENDUI,
-    BOSSENDUI,
-    PROPUI,
-    BUYGOLDUI,
-    BUYDIAMONDUI,
-    SETUI,
-    PLAYER,
-    RECONNECTION,
-    BOSSUI,
-    AWARDUI,
-    TOPUI,
-    WINGMAN,
-    ORDERSHOWUI,
-    BuyDebris,
-    NONE,
-    CHANGEUI,
-    UPMENU,
-    RANKMENU,
-    TYRANTMENU,
-    PROMPTSHOWUI,
-    EVERYDAYLOGIN,
-    INPUTNAME,
-    BUYBOOM,
-    PARSEUI,
-    GOOGLESHOW,
-}
 
 /// <summary>
 /// UIManager类负责整个游戏所有的UI显示和加载，统一受引导类管理

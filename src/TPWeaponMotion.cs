@@ -1,15 +1,5 @@
 using UnityEngine;
 
-//武器类型
-public enum E_StartWeaponType:int
-{ 
-    //重置
-    Reset,
-    //开火
-    OpenFire,
-    //关闭
-    Close
-}
 /// <summary>
 /// Fires bullets in bursts. There are m_attackMaxNumber volleys, m_attackIntervalTime apart, and
 /// each volley holds m_setBulletNumber bullets laid out in a line or a fan.

@@ -1,0 +1,156 @@
+// Stand-in for the Unity player (the host): it makes each level's root objects (scenes are not
+// written, so this is the host's part), runs frames and carries out a player's commands. It
+// reports each screen (an object made from a prefab under Prefabs/UI/) as it opens or closes.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public class Host
+{
+    private readonly HashSet<GameObject> m_screens = new HashSet<GameObject>();
+    private readonly Action<string> m_print;
+
+    public Host(Action<string> print)
+    {
+        m_print = print;
+    }
+
+    /// <summary>Loads scene 0 and runs its first frame.</summary>
+    public void Start()
+    {
+        EngineLoop.levelBuilder = BuildLevel;
+        EngineLoop.frameEnded += ReportScreens;
+        EngineLoop.LoadLevelNow(0);
+        EngineLoop.Frame();
+    }
+
+    /// <summary>The root objects of a level, holding the game's own components.</summary>
+    public static void BuildLevel(int index)
+    {
+        if (index == 0)
+        {
+            GameObject root = new GameObject("UI Root");
+            root.AddComponent<AudioSource>();
+            root.AddComponent<AudioSource>();
+            root.AddComponent<AudioSource>();
+            root.AddComponent<TPAudioManager>();
+            root.AddComponent<UmengManager>();
+            GameObject anchor = new GameObject("Anchor");
+            anchor.transform.parent = root.transform;
+            new GameObject("Texture").transform.parent = anchor.transform;
+            root.AddComponent<TPUIManager>();
+        }
+    }
+
+    private void ReportScreens()
+    {
+        HashSet<GameObject> now = new HashSet<GameObject>();
+        foreach (GameObject go in EngineLoop.SceneObjects())
+        {
+            if (go.m_prefabPath != null && go.m_prefabPath.StartsWith("Prefabs/UI/") && go.activeInHierarchy)
+                now.Add(go);
+        }
+        foreach (GameObject go in m_screens)
+        {
+            if (!now.Contains(go))
+                m_print("[screen closed] " + ScreenName(go));
+        }
+        foreach (GameObject go in now)
+        {
+            if (!m_screens.Contains(go))
+                m_print("[screen opened] " + ScreenName(go));
+        }
+        m_screens.Clear();
+        m_screens.UnionWith(now);
+    }
+
+    private static string ScreenName(GameObject go)
+    {
+        return go.m_prefabPath.Substring(go.m_prefabPath.LastIndexOf('/') + 1);
+    }
+
+    /// <summary>The active object at a path from a root ("UI Root/mainUI/RightBtn") or with a name.</summary>
+    public static GameObject FindActive(string path)
+    {
+        if (path.Contains("/"))
+            return GameObject.Find(path);
+        foreach (GameObject go in EngineLoop.SceneObjects())
+        {
+            if (go.name == path && go.activeInHierarchy)
+                return go;
+        }
+        return null;
+    }
+
+    /// <summary>Carries out one command; false once the program should end.</summary>
+    public bool Execute(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+            return true;
+        string arg = words.Length > 1 ? words[1].Trim() : string.Empty;
+        switch (words[0])
+        {
+            case "tap":
+                Tap(arg);
+                EngineLoop.Frame();
+                break;
+            case "touch":
+                string[] xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                Input.Touch(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+                EngineLoop.Frame();
+                break;
+            case "release":
+                Input.Release();
+                EngineLoop.Frame();
+                break;
+            case "key":
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+                Input.PressKey(key);
+                if (key == KeyCode.Home)
+                    EngineLoop.Broadcast("OnApplicationPause", true);
+                EngineLoop.Frame();
+                if (key == KeyCode.Home)
+                    EngineLoop.Broadcast("OnApplicationPause", false);
+                break;
+            case "wait":
+                EngineLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+                break;
+            case "prefs":
+                m_print(PlayerPrefs.ToJson().TrimEnd());
+                break;
+            case "quit":
+                Quit();
+                return false;
+            default:
+                m_print("unknown command: " + words[0]);
+                break;
+        }
+        if (Application.quitRequested)
+        {
+            Quit();
+            return false;
+        }
+        return true;
+    }
+
+    /// <summary>A tap as NGUI delivers it: only to an active object whose collider is on.</summary>
+    private void Tap(string path)
+    {
+        GameObject go = FindActive(path);
+        Collider collider = go == null ? null : go.GetComponent<Collider>();
+        if (collider == null || !collider.enabled)
+        {
+            m_print("nothing to tap at " + path);
+            return;
+        }
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    public void Quit()
+    {
+        EngineLoop.Broadcast("OnApplicationQuit");
+        PlayerPrefs.Save();
+    }
+}

@@ -1,0 +1,275 @@
+// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour with Invoke and
+// coroutines. The player loop that calls their messages is in EngineLoop.cs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject m_gameObject;
+
+        public GameObject gameObject
+        {
+            get { return m_gameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return m_gameObject == null ? null : m_gameObject.transform; }
+        }
+
+        public override string name
+        {
+            get { return m_gameObject.name; }
+            set { m_gameObject.name = value; }
+        }
+
+        public string tag
+        {
+            get { return m_gameObject.tag; }
+            set { m_gameObject.tag = value; }
+        }
+
+        public bool CompareTag(string value)
+        {
+            return m_gameObject.tag == value;
+        }
+
+        public T GetComponent<T>()
+        {
+            return m_gameObject.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return m_gameObject.GetComponent(type);
+        }
+
+        public Component GetComponent(string type)
+        {
+            return m_gameObject.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return m_gameObject.GetComponents<T>();
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            return m_gameObject.GetComponents<Component>().Where(type.IsInstanceOfType).ToArray();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return m_gameObject.GetComponentInChildren<T>();
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return m_gameObject.GetComponentsInChildren<T>();
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return m_gameObject.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public void SendMessage(string methodName)
+        {
+            m_gameObject.SendMessage(methodName);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            m_gameObject.SendMessage(methodName, value);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            m_gameObject.SendMessage(methodName, value, options);
+        }
+
+        public Camera camera
+        {
+            get { return GetComponent<Camera>(); }
+        }
+
+        public Renderer renderer
+        {
+            get { return GetComponent<Renderer>(); }
+        }
+
+        public Collider collider
+        {
+            get { return GetComponent<Collider>(); }
+        }
+
+        public AudioSource audio
+        {
+            get { return GetComponent<AudioSource>(); }
+        }
+
+        public Animation animation
+        {
+            get { return GetComponent<Animation>(); }
+        }
+
+        public ParticleSystem particleSystem
+        {
+            get { return GetComponent<ParticleSystem>(); }
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        [SerializeField] private bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value)
+                    return;
+                m_Enabled = value;
+                EngineLoop.RefreshComponent(this);
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_Enabled && m_gameObject != null && m_gameObject.activeInHierarchy; }
+        }
+    }
+
+    /// <summary>A running coroutine; yielding it waits until it ends.</summary>
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour m_owner;
+        internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+        internal readonly string m_methodName;
+        internal object m_waitFor;
+        internal float m_resumeTime;
+        internal int m_resumeFrame;
+        internal bool m_done;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        {
+            m_owner = owner;
+            m_stack.Push(routine);
+            m_methodName = methodName;
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool m_registered;
+        internal bool m_awoken;
+        internal bool m_started;
+        internal bool m_onEnabled;
+        internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
+
+        public bool useGUILayout = true;
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+
+        public void Invoke(string methodName, float time)
+        {
+            EngineLoop.AddInvoke(this, methodName, time, -1f);
+        }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            EngineLoop.AddInvoke(this, methodName, time, repeatRate);
+        }
+
+        public void CancelInvoke()
+        {
+            EngineLoop.CancelInvoke(this, null);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            EngineLoop.CancelInvoke(this, methodName);
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            return EngineLoop.IsInvoking(this, methodName);
+        }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return StartCoroutine(routine, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            return StartCoroutine(methodName, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            IEnumerator routine = Messages.Call(this, methodName, value, true, out bool found) as IEnumerator;
+            if (routine == null)
+            {
+                if (!found)
+                    Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            return StartCoroutine(routine, methodName);
+        }
+
+        private Coroutine StartCoroutine(IEnumerator routine, string methodName)
+        {
+            if (routine == null)
+                return null;
+            if (!gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            Coroutine coroutine = new Coroutine(this, routine, methodName);
+            m_coroutines.Add(coroutine);
+            EngineLoop.Step(coroutine);
+            return coroutine;
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in m_coroutines.ToArray())
+            {
+                if (c.m_methodName == methodName)
+                    EngineLoop.EndCoroutine(c);
+            }
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine c in m_coroutines.ToArray())
+            {
+                if (c.m_stack.Contains(routine))
+                    EngineLoop.EndCoroutine(c);
+            }
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null)
+                EngineLoop.EndCoroutine(routine);
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine c in m_coroutines.ToArray())
+                EngineLoop.EndCoroutine(c);
+        }
+    }
+}
