@@ -34,6 +34,22 @@ public abstract class GameTest : IDisposable
         Application.logMessageReceived += OnLog;
     }
 
+    /// <summary>Lines that the player prints, such as screens opening and closing.</summary>
+    protected readonly List<string> m_printed = new List<string>();
+
+    /// <summary>Starts the program as stubs/Player does, on the prefs given as JSON.</summary>
+    protected Host StartGame(string prefs = null)
+    {
+        if (prefs != null)
+        {
+            File.WriteAllText(PlayerPrefs.path, prefs);
+            PlayerPrefs.path = PlayerPrefs.path;
+        }
+        Host host = new Host(m_printed.Add);
+        host.Start();
+        return host;
+    }
+
     private void OnLog(string condition, string stackTrace, LogType type)
     {
         m_log.Add(condition);

@@ -1,0 +1,62 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests : GameTest
+{
+    private const string Returning = "{\"NewPlayer\": 1, \"FirstLogin\": 1, \"PlayerGold\": 5000}";
+
+    [Fact]
+    public void AFirstLaunchWritesTheFirstPrefsAndGoesToTheLoadingScreen()
+    {
+        Host host = StartGame();
+        Assert.Contains("[screen opened] loginUI", m_printed);
+
+        host.Execute("wait 3");
+
+        Assert.Equal(1, PlayerPrefs.GetInt("FirstLogin"));
+        Assert.Equal(3000, PlayerPrefs.GetInt("PlayerGold"));
+        Assert.True(TPCommonManager.s_isNewPlayer);
+        Assert.Contains("[screen closed] loginUI", m_printed);
+        Assert.Contains("[screen opened] loadUI", m_printed);
+        Assert.Equal(13, (int)TPCommonManager.s_level);
+    }
+
+    [Fact]
+    public void AReturningPlayerReachesTheMainMenuWithThePlaneAndTheTopBar()
+    {
+        Host host = StartGame(Returning);
+        host.Execute("wait 3");
+
+        Assert.Equal(new[] { "[screen opened] loginUI", "[screen closed] loginUI", "[screen opened] mainUI", "[screen opened] Player", "[screen opened] GoldShow" },
+            m_printed.GetRange(0, 5).ToArray());
+        Assert.False(TPCommonManager.s_isNewPlayer);
+        Assert.Equal(5000, (int)TPCommonManager.s_goldCount);
+        Assert.Equal("5000", GameObject.Find("UI Root/GoldShow/Top/GoldLabel").GetComponent<UILabel>().text);
+        Assert.True(Host.FindActive("Plane101").activeSelf);
+        Assert.Empty(m_errors);
+    }
+
+    [Fact]
+    public void TheArrowsStepThroughThePlanesAndHideAtTheEnds()
+    {
+        Host host = StartGame(Returning);
+        host.Execute("wait 3");
+        Assert.Null(Host.FindActive("LeftBtn"));
+
+        host.Execute("tap UI Root/mainUI/RightBtn");
+        Assert.Equal(102, PlayerPrefs.GetInt("MySelectPlaneID"));
+        Assert.NotNull(Host.FindActive("Plane102"));
+        Assert.Null(Host.FindActive("Plane101"));
+        Assert.NotNull(Host.FindActive("LeftBtn"));
+
+        host.Execute("tap RightBtn");
+        Assert.Equal(103, (int)TPCommonManager.s_MySelectPlaneId);
+        Assert.Null(Host.FindActive("RightBtn"));
+        Assert.Equal("point2", GameObject.Find("UI Root/mainUI/Point3").GetComponent<UISprite>().spriteName);
+
+        host.Execute("tap LeftBtn");
+        Assert.Equal(102, PlayerPrefs.GetInt("MySelectPlaneID"));
+        Assert.Equal("planeInfo0014", GameObject.Find("UI Root/mainUI/PlaneName").GetComponent<UISprite>().spriteName);
+        Assert.Empty(m_errors);
+    }
+}
