@@ -33,6 +33,8 @@ public class StartTests : GameTest
         Assert.Equal(5000, (int)TPCommonManager.s_goldCount);
         Assert.Equal("5000", GameObject.Find("UI Root/GoldShow/Top/GoldLabel").GetComponent<UILabel>().text);
         Assert.True(Host.FindActive("Plane101").activeSelf);
+        // The top bar slides in from 518 to 440.
+        Assert.Equal(440f, GameObject.Find("UI Root/GoldShow/Top").transform.localPosition.y);
         Assert.Empty(m_errors);
     }
 
