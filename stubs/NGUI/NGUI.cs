@@ -125,7 +125,7 @@ public class UICenterOnChild : MonoBehaviour
     /// <summary>The game's own addition: raised with the child that the panel centred on.</summary>
     public static event CenterChild EventCenterChild;
 
-    public void Recenter()
+    internal void Recenter()
     {
         Transform nearest = null;
         float best = float.MaxValue;
@@ -145,11 +145,10 @@ public class UICenterOnChild : MonoBehaviour
     }
 }
 
-/// <summary>Moves a value from 'from' to 'to' over duration seconds (real time by default), then
+/// <summary>Moves a value from 'from' to 'to' over duration seconds of real time, then
 /// sends callWhenFinished to eventReceiver and turns itself off.</summary>
 public abstract class UITweener : MonoBehaviour
 {
-    public bool ignoreTimeScale = true;
     public float duration = 1f;
     public GameObject eventReceiver;
     public string callWhenFinished;
@@ -165,8 +164,7 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
-        float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        m_factor = duration > 0f ? Mathf.Clamp01(m_factor + delta / duration) : 1f;
+        m_factor = duration > 0f ? Mathf.Clamp01(m_factor + Time.unscaledDeltaTime / duration) : 1f;
         Sample(m_factor);
         if (m_factor < 1f)
             return;

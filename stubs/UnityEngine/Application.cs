@@ -28,9 +28,6 @@ namespace UnityEngine
         /// <summary>The folder where the game keeps its own files (a setting of the host).</summary>
         public static string persistentDataPath = System.IO.Path.GetTempPath();
 
-        /// <summary>The level names, by build index; an index past the list is named "Level" and its number.</summary>
-        public static string[] levelNames = new string[0];
-
         public static int loadedLevel { get; private set; }
         public static string loadedLevelName { get; private set; } = string.Empty;
         public static bool isPlaying { get { return true; } }
@@ -41,7 +38,7 @@ namespace UnityEngine
         internal static void SetLoadedLevel(int index)
         {
             loadedLevel = index;
-            loadedLevelName = index < levelNames.Length ? levelNames[index] : "Level" + index;
+            loadedLevelName = "Level" + index;
         }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)

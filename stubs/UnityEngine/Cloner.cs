@@ -109,7 +109,7 @@ namespace UnityEngine
                 return IsSerializable(type.GetGenericArguments()[0]);
             if (typeof(Delegate).IsAssignableFrom(type) || type.IsInterface || type.IsAbstract)
                 return false;
-            return type.IsValueType || type.IsSerializable;
+            return type.IsValueType || Attribute.IsDefined(type, typeof(SerializableAttribute));
         }
 
         private static void CopyFields(object source, object target, Dictionary<Object, Object> map)

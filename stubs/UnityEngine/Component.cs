@@ -48,11 +48,6 @@ namespace UnityEngine
             return m_gameObject.GetComponent(type);
         }
 
-        public Component GetComponent(string type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_gameObject.GetComponents<T>();
@@ -78,21 +73,6 @@ namespace UnityEngine
             return m_gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public void SendMessage(string methodName)
-        {
-            m_gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_gameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_gameObject.SendMessage(methodName, value, options);
-        }
-
         public Camera camera
         {
             get { return GetComponent<Camera>(); }
@@ -103,25 +83,6 @@ namespace UnityEngine
             get { return GetComponent<Renderer>(); }
         }
 
-        public Collider collider
-        {
-            get { return GetComponent<Collider>(); }
-        }
-
-        public AudioSource audio
-        {
-            get { return GetComponent<AudioSource>(); }
-        }
-
-        public Animation animation
-        {
-            get { return GetComponent<Animation>(); }
-        }
-
-        public ParticleSystem particleSystem
-        {
-            get { return GetComponent<ParticleSystem>(); }
-        }
     }
 
     public class Behaviour : Component
@@ -140,10 +101,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && m_gameObject != null && m_gameObject.activeInHierarchy; }
-        }
     }
 
     /// <summary>A running coroutine; yielding it waits until it ends.</summary>
@@ -198,11 +155,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             EngineLoop.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return EngineLoop.IsInvoking(this, methodName);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)

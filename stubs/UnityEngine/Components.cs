@@ -73,8 +73,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
     }
 
     public class Camera : Behaviour
@@ -183,7 +181,7 @@ namespace UnityEngine
     }
 
     /// <summary>The phone's Java side. Calls only print a line, but a purchase answers unpaid.</summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         /// <summary>Where the billing side sends its answer: the object's name and the method.</summary>
         public static string payReceiver = "UI Root";
@@ -206,16 +204,12 @@ namespace UnityEngine
                 return;
             GameObject receiver = GameObject.Find(payReceiver);
             if (receiver)
-                receiver.SendMessage(payCallback, (answerPaid ? "success;" : "cancel;") + methodName + ";" + args[0]);
+                receiver.SendMessage(payCallback, (answerPaid ? "success;" : "cancel;") + methodName + ";" + args[0], SendMessageOptions.RequireReceiver);
         }
 
         public T GetStatic<T>(string fieldName) where T : AndroidJavaObject
         {
             return (T)Activator.CreateInstance(typeof(T), m_className + "." + fieldName);
-        }
-
-        public void Dispose()
-        {
         }
     }
 

@@ -16,11 +16,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
-        public Vector2 deltaPosition { get; internal set; }
-        public float deltaTime { get; internal set; }
-        public int tapCount { get; internal set; }
         public TouchPhase phase { get; internal set; }
     }
 
@@ -48,14 +44,11 @@ namespace UnityEngine
             Vector2 at = new Vector2(x, y);
             if (s_touching && s_touch.phase != TouchPhase.Ended)
             {
-                s_touch.deltaPosition = at - s_touch.position;
                 s_touch.phase = TouchPhase.Moved;
             }
             else
             {
-                s_touch.deltaPosition = Vector2.zero;
                 s_touch.phase = TouchPhase.Began;
-                s_touch.tapCount = 1;
             }
             s_touch.position = at;
             s_touching = true;
@@ -66,7 +59,6 @@ namespace UnityEngine
         {
             if (!s_touching)
                 return;
-            s_touch.deltaPosition = Vector2.zero;
             s_touch.phase = TouchPhase.Ended;
         }
 
@@ -84,10 +76,7 @@ namespace UnityEngine
             if (s_touch.phase == TouchPhase.Ended)
                 s_touching = false;
             else
-            {
                 s_touch.phase = TouchPhase.Stationary;
-                s_touch.deltaPosition = Vector2.zero;
-            }
         }
 
         internal static void Clear()
@@ -105,7 +94,6 @@ namespace UnityEngine
         {
             if (!s_touching || index != 0)
                 throw new System.ArgumentException("Index out of bounds.");
-            s_touch.deltaTime = Time.deltaTime;
             return s_touch;
         }
 
@@ -122,11 +110,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button)
         {
             return button == 0 && s_touching && s_touch.phase == TouchPhase.Began;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && s_touching && s_touch.phase == TouchPhase.Ended;
         }
 
         public static bool GetKeyDown(KeyCode key)

@@ -10,18 +10,11 @@ namespace UnityEngine
     {
         internal bool m_destroyed;
         private string m_name = string.Empty;
-        private static int s_nextId;
-        private readonly int m_id = ++s_nextId;
 
         public virtual string name
         {
             get { return m_name; }
             set { m_name = value; }
-        }
-
-        public int GetInstanceID()
-        {
-            return m_id;
         }
 
         private static bool IsNull(Object obj)
@@ -96,38 +89,11 @@ namespace UnityEngine
             Destroy(obj, 0f);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-                return;
-            EngineLoop.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go)
                 go.transform.root.gameObject.m_keepOnLoad = true;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (GameObject go in EngineLoop.SceneObjects())
-            {
-                if (!go.activeInHierarchy)
-                    continue;
-                if (type.IsInstanceOfType(go))
-                    return go;
-                Component c = go.GetComponent(type);
-                if (c)
-                    return c;
-            }
-            return null;
         }
     }
 }

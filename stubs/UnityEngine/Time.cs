@@ -9,7 +9,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
@@ -19,7 +18,6 @@ namespace UnityEngine
             unscaledDeltaTime = frame;
             deltaTime = frame * timeScale;
             time += deltaTime;
-            realtimeSinceStartup += frame;
         }
 
         internal static void ResetClock()
@@ -27,7 +25,6 @@ namespace UnityEngine
             time = 0f;
             deltaTime = 0f;
             unscaledDeltaTime = 0f;
-            realtimeSinceStartup = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -56,11 +53,6 @@ namespace UnityEngine
             Write(message, LogType.Log, string.Empty);
         }
 
-        public static void LogWarning(object message)
-        {
-            Write(message, LogType.Warning, string.Empty);
-        }
-
         public static void LogError(object message)
         {
             Write(message, LogType.Error, string.Empty);
@@ -68,7 +60,8 @@ namespace UnityEngine
 
         public static void LogException(Exception exception)
         {
-            Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace);
+            string at = exception.StackTrace == null ? string.Empty : " " + exception.StackTrace.Split('\n')[0].Trim();
+            Write(exception.GetType().Name + ": " + exception.Message + at, LogType.Exception, exception.StackTrace);
         }
     }
 

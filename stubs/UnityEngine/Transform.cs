@@ -1,17 +1,10 @@
 // Stand-in for the Unity engine: Transform with parent and children, local and world position,
 // rotation and scale, Find by path, Translate, Rotate and RotateAround.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World = 0,
-        Self = 1,
-    }
-
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_parent;
         internal readonly List<Transform> m_children = new List<Transform>();
@@ -69,19 +62,6 @@ namespace UnityEngine
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
-            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
         }
 
         public Vector3 TransformPoint(Vector3 point)
@@ -112,12 +92,7 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
-        public void SetParent(Transform newParent, bool worldPositionStays)
+        private void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == m_parent)
                 return;
@@ -154,22 +129,6 @@ namespace UnityEngine
             return m_children[index];
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_parent)
-            {
-                if (t == parent)
-                    return true;
-            }
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in m_children.ToArray())
-                child.parent = null;
-        }
-
         public Transform Find(string name)
         {
             Transform current = this;
@@ -196,67 +155,31 @@ namespace UnityEngine
             return Find(name);
         }
 
+        /// <summary>Moves along the object's own axes.</summary>
         public void Translate(Vector3 translation)
         {
-            Translate(translation, Space.Self);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.World ? translation : TransformDirection(translation);
+            position += TransformDirection(translation);
         }
 
         public void Translate(float x, float y, float z)
         {
-            Translate(new Vector3(x, y, z), Space.Self);
+            Translate(new Vector3(x, y, z));
         }
 
-        public void Translate(float x, float y, float z, Space relativeTo)
-        {
-            Translate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
-        }
-
+        /// <summary>Turns about the object's own axes.</summary>
         public void Rotate(Vector3 eulerAngles)
         {
-            Rotate(eulerAngles, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulerAngles, Space relativeTo)
-        {
-            Quaternion turn = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self)
-                m_localRotation = m_localRotation * turn;
-            else
-                rotation = turn * rotation;
+            m_localRotation = m_localRotation * Quaternion.Euler(eulerAngles);
         }
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+            Rotate(new Vector3(xAngle, yAngle, zAngle));
         }
 
         public void Rotate(Vector3 axis, float angle)
         {
-            Rotate(axis, angle, Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion turn = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self)
-                m_localRotation = m_localRotation * turn;
-            else
-                rotation = turn * rotation;
+            m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -269,24 +192,7 @@ namespace UnityEngine
         /// <summary>The old form: turns about an axis through the object's position, by radians.</summary>
         public void RotateAround(Vector3 axis, float angle)
         {
-            Rotate(axis, angle * Mathf.Rad2Deg, Space.World);
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 direction = worldPosition - position;
-            if (direction != Vector3.zero)
-                rotation = Quaternion.LookRotation(direction);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return m_children.ToArray().GetEnumerator();
+            rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         private static readonly HttpClient s_client = new HttpClient();
         private static readonly List<WWW> s_pending = new List<WWW>();
@@ -83,10 +83,6 @@ namespace UnityEngine
             foreach (WWW www in s_pending.ToArray())
                 www.Finish();
             s_pending.Clear();
-        }
-
-        public void Dispose()
-        {
         }
     }
 }
