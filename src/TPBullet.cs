@@ -102,7 +102,7 @@ public class TPBullet : MonoBehaviour
     /// <summary>
     /// A live enemy on the field: not a bullet and not parked at x = ±10000.
     /// </summary>
-    private static bool IsTarget(TPEnemyPlane enemy)
+    public static bool IsTarget(TPEnemyPlane enemy)
     {
         return enemy != null && enemy.gameObject.activeInHierarchy && enemy.m_planeType != E_PLANETYPE.BULLET
             && Mathf.Abs(enemy.transform.localPosition.x) != 10000;

@@ -38,9 +38,10 @@ public class TPItem : MonoBehaviour
             && Vector2.Distance(transform.position, player.transform.position) < TPCommonManager.s_radiusForCollisionForPlayer + m_radius)
         {
             m_eaten = true;
-            if (m_itemType == E_ItemType.IntensifyBullet && player.GetComponentInChildren<TPWeaponManager>() != null)
+            TPWeaponManager weapon = player.GetComponentInChildren<TPWeaponManager>();
+            if (m_itemType == E_ItemType.IntensifyBullet && weapon != null)
             {
-                player.GetComponentInChildren<TPWeaponManager>().WeaponAddStrong();
+                weapon.WeaponAddStrong();
             }
             else if (m_itemType == E_ItemType.Shield)
             {

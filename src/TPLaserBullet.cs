@@ -42,7 +42,7 @@ public class TPLaserBullet : MonoBehaviour
         Vector3 start = transform.position;
         foreach (TPEnemyPlane enemy in TPCommonManager.s_enemyAliveList.ToArray())
         {
-            if (enemy == null || enemy.m_planeType == E_PLANETYPE.BULLET || Mathf.Abs(enemy.transform.localPosition.x) == 10000)
+            if (!TPBullet.IsTarget(enemy))
             {
                 continue;
             }

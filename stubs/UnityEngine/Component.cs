@@ -100,25 +100,22 @@ namespace UnityEngine
                 EngineLoop.RefreshComponent(this);
             }
         }
-
     }
 
-    /// <summary>A running coroutine; yielding it waits until it ends.</summary>
+    /// <summary>A running coroutine.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_owner;
-        internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
-        internal readonly string m_methodName;
+        internal readonly IEnumerator m_routine;
         internal object m_waitFor;
         internal float m_resumeTime;
         internal int m_resumeFrame;
         internal bool m_done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_owner = owner;
-            m_stack.Push(routine);
-            m_methodName = methodName;
+            m_routine = routine;
         }
     }
 
@@ -129,8 +126,6 @@ namespace UnityEngine
         internal bool m_started;
         internal bool m_onEnabled;
         internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
-
-        public bool useGUILayout = true;
 
         public static void print(object message)
         {
@@ -159,28 +154,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return StartCoroutine(routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            IEnumerator routine = Messages.Call(this, methodName, value, true, out bool found) as IEnumerator;
-            if (routine == null)
-            {
-                if (!found)
-                    Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            return StartCoroutine(routine, methodName);
-        }
-
-        private Coroutine StartCoroutine(IEnumerator routine, string methodName)
-        {
             if (routine == null)
                 return null;
             if (!gameObject.activeInHierarchy)
@@ -188,34 +161,15 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine coroutine = new Coroutine(this, routine, methodName);
+            Coroutine coroutine = new Coroutine(this, routine);
             m_coroutines.Add(coroutine);
             EngineLoop.Step(coroutine);
             return coroutine;
         }
 
+        /// <summary>As in Unity, this stops only coroutines started by name, and none are.</summary>
         public void StopCoroutine(string methodName)
         {
-            foreach (Coroutine c in m_coroutines.ToArray())
-            {
-                if (c.m_methodName == methodName)
-                    EngineLoop.EndCoroutine(c);
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_coroutines.ToArray())
-            {
-                if (c.m_stack.Contains(routine))
-                    EngineLoop.EndCoroutine(c);
-            }
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-                EngineLoop.EndCoroutine(routine);
         }
 
         public void StopAllCoroutines()

@@ -203,44 +203,28 @@ namespace UnityEngine
         {
             if (!s_coroutines.Contains(c))
                 s_coroutines.Add(c);
-            while (!c.m_done)
+            bool more;
+            try
             {
-                IEnumerator top = c.m_stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    EndCoroutine(c);
-                    return;
-                }
-                if (c.m_done)
-                    return;
-                if (!more)
-                {
-                    c.m_stack.Pop();
-                    if (c.m_stack.Count == 0)
-                    {
-                        EndCoroutine(c);
-                        return;
-                    }
-                    continue;
-                }
-                object yielded = top.Current;
-                if (yielded is IEnumerator nested)
-                {
-                    c.m_stack.Push(nested);
-                    continue;
-                }
-                c.m_waitFor = yielded;
-                c.m_resumeFrame = Time.frameCount + 1;
-                if (yielded is WaitForSeconds wait)
-                    c.m_resumeTime = Time.time + wait.m_seconds;
+                more = c.m_routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                EndCoroutine(c);
                 return;
             }
+            if (c.m_done)
+                return;
+            if (!more)
+            {
+                EndCoroutine(c);
+                return;
+            }
+            c.m_waitFor = c.m_routine.Current;
+            c.m_resumeFrame = Time.frameCount + 1;
+            if (c.m_waitFor is WaitForSeconds wait)
+                c.m_resumeTime = Time.time + wait.m_seconds;
         }
 
         internal static void EndCoroutine(Coroutine c)
@@ -260,8 +244,6 @@ namespace UnityEngine
                     return www.isDone;
                 case AsyncOperation op:
                     return op.isDone;
-                case Coroutine other:
-                    return other.m_done;
                 default:
                     return Time.frameCount >= c.m_resumeFrame;
             }

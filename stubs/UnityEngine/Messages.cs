@@ -33,13 +33,8 @@ namespace UnityEngine
             return found;
         }
 
-        public static bool Has(MonoBehaviour target, string name)
-        {
-            return Find(target.GetType(), name).Length > 0;
-        }
-
         /// <summary>Calls the method and returns what it returned (a coroutine is not started).</summary>
-        public static object Call(MonoBehaviour target, string name, object value, bool withValue, out bool found)
+        private static object Call(MonoBehaviour target, string name, object value, out bool found)
         {
             found = false;
             foreach (MethodInfo m in Find(target.GetType(), name))
@@ -50,8 +45,6 @@ namespace UnityEngine
                     args = null;
                 else if (value != null && ps[0].ParameterType.IsInstanceOfType(value))
                     args = new[] { value };
-                else if (value == null && withValue && !ps[0].ParameterType.IsValueType)
-                    args = new object[] { null };
                 else
                     continue;
                 found = true;
@@ -71,7 +64,7 @@ namespace UnityEngine
         /// <summary>Sends a message; a method that returns IEnumerator runs as a coroutine.</summary>
         public static bool Send(MonoBehaviour target, string name, object value)
         {
-            object result = Call(target, name, value, value != null, out bool found);
+            object result = Call(target, name, value, out bool found);
             if (result is IEnumerator routine && target.gameObject.activeInHierarchy)
                 target.StartCoroutine(routine);
             return found;
