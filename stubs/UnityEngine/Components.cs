@@ -39,10 +39,6 @@ namespace UnityEngine
         }
     }
 
-    public class Texture : Object
-    {
-    }
-
     public class Material : Object
     {
         public Vector2 mainTextureOffset;
