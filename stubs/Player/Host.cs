@@ -117,6 +117,9 @@ public class Host
             case "wait":
                 EngineLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
                 break;
+            case "look":
+                Look(arg);
+                break;
             case "prefs":
                 m_print(PlayerPrefs.ToJson().TrimEnd());
                 break;
@@ -146,6 +149,36 @@ public class Host
             return;
         }
         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>Prints the active objects under a path (every open screen when none is given), each
+    /// with its label's text or its sprite's name.</summary>
+    private void Look(string path)
+    {
+        if (path.Length > 0)
+        {
+            GameObject go = FindActive(path);
+            if (go == null)
+                m_print("nothing at " + path);
+            else
+                Look(go.transform, 0);
+            return;
+        }
+        foreach (GameObject go in m_screens)
+            Look(go.transform, 0);
+    }
+
+    private void Look(Transform t, int depth)
+    {
+        if (!t.gameObject.activeSelf)
+            return;
+        UILabel label = t.GetComponent<UILabel>();
+        UISprite sprite = t.GetComponent<UISprite>();
+        tk2dTextMesh mesh = t.GetComponent<tk2dTextMesh>();
+        string shown = label != null ? " \"" + label.text + "\"" : sprite != null ? " [" + sprite.spriteName + "]" : mesh != null ? " \"" + mesh.text + "\"" : string.Empty;
+        m_print(new string(' ', depth * 2) + t.name + shown);
+        for (int i = 0; i < t.childCount; i++)
+            Look(t.GetChild(i), depth + 1);
     }
 
     public void Quit()
