@@ -47,6 +47,16 @@ public class TPBuyGoldMenu : MonoBehaviour
         {
             return;
         }
+        // The packs pay codes 0003 to 0005 in the order of m_buyBtn, as PayReturnEvent grants them.
+        int pack = System.Array.IndexOf(m_buyBtn, go) + 3;
+        if (TPCommonManager.s_myPayChannel == 1)
+        {
+            TPCommonManager.s_ZenviRioManager.BKKPayExpend("000" + pack, 0);
+        }
+        else if (TPCommonManager.s_myPayChannel == 2)
+        {
+            TPCommonManager.s_ZenviRioManager.MobileMMPayExpend("0" + pack);
+        }
     }
 
     private void OnBackClick(GameObject go)

@@ -213,14 +213,11 @@ public class TPSetUI : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Despite the name, this opens MAINUI.
-    /// </summary>
     IEnumerator GoToLoginScene(float time)
     {
         yield return new WaitForSeconds(time);
         TPCommonManager.s_ZenviRioManager.OnDestroyUI(E_UIType.SETUI);
-        TPCommonManager.s_ZenviRioManager.OnCreateUI(E_UIType.MAINUI);
+        TPCommonManager.s_ZenviRioManager.OnCreateUI(E_UIType.LOGINUI);
     }
 
     /// <summary>

@@ -728,8 +728,11 @@ public class TPUIManager : MonoBehaviour
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
-                return;
-                
+                if (EventQuit != null)
+                {
+                    EventQuit();
+                }
+                OnCreateUI(E_UIType.QUITUI);
             }
         }
     }

@@ -5,8 +5,8 @@ namespace UnityEngine
 	/// <summary>
 	/// Balance tables built in code and reached through Instance(). Each table is filled with
 	/// Dictionary.Add, so calling any fill method a second time on the same instance throws
-	/// ArgumentException on the first repeated key. The one exception is InitRandomItemData, which
-	/// replaces its dictionary first.
+	/// ArgumentException on the first repeated key. The exceptions are InitRandomItemData, which
+	/// replaces its dictionary first, and OnInitWingmanData, which clears its tables first.
 	/// </summary>
 	public class TPDataManager 
 	{
@@ -226,6 +226,12 @@ namespace UnityEngine
 		
 		public void OnInitWingmanData()
 		{
+			// Logging in again (after a logout) fills the tables afresh.
+			m_wingmanInfo.Clear();
+			m_wingmanInfo1.Clear();
+			m_wingmanInfo2.Clear();
+			m_wingmanInfo3.Clear();
+			m_wingmanInfo4.Clear();
 			// The key is the level plus 1, so keys 1 to 11 cover levels 0 to 10. The fourth
 			// argument rises by 80 per level, from 1600 to 2400. Only the level-10 row sets the
 			// sixth argument to 1.
