@@ -370,6 +370,7 @@ namespace UnityEngine
             frameEnded = null;
             Time.ResetClock();
             Input.Clear();
+            Application.quitRequested = false;
         }
     }
 }
