@@ -53,10 +53,6 @@ public class TPBuyGoldMenu : MonoBehaviour
         {
             TPCommonManager.s_ZenviRioManager.BKKPayExpend("000" + pack, 0);
         }
-        else if (TPCommonManager.s_myPayChannel == 2)
-        {
-            TPCommonManager.s_ZenviRioManager.MobileMMPayExpend("0" + pack);
-        }
     }
 
     private void OnBackClick(GameObject go)
