@@ -95,6 +95,7 @@ public class TPEnemyPlane : TPPlane
 	{
 		m_flag = false;
 		m_blood = m_allBlood;
+		m_flagdeath = false;
 	}
 	
 	/// <summary>
@@ -243,6 +244,8 @@ public class TPEnemyPlane : TPPlane
 		}
 		
 		m_flagdeath = true;
+		// MyDestroy parks the plane in its pool, so the drops and the score show where it died.
+		Vector3 deathPos = transform.position;
 
 		//get explode controller from explode; or create a controller
 		if(m_effectOfDestroy != null)
@@ -368,13 +371,13 @@ public class TPEnemyPlane : TPPlane
 			}
 		}
 		
-		TPItemManager.Instance.CreateProp(transform.position,m_props,m_probabilitys,m_typeOfProbability);
+		TPItemManager.Instance.CreateProp(deathPos,m_props,m_probabilitys,m_typeOfProbability);
 		
 		GameObject go = TPPropManager.GetInstances().GetPropGO();
 		
 		if(go!=null)
 		{
-			go.transform.position = m_tf.position + m_baseV;
+			go.transform.position = deathPos + m_baseV;
 			go.GetComponent<tk2dTextMesh>().text = "+ "+m_score;
 		}
 	}

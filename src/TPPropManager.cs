@@ -129,8 +129,7 @@ public class TPPropManager
 
 	public GameObject GetPropGO()
 	{
-		// Reads index 1 below, so one pool alone passes this check and still throws.
-		if(m_listOfProps.Count < 1) return null;
+		if(m_listOfProps.Count < 2) return null;
 		
 		
 		// Always takes the second loaded pool, by load order, not by prefab.

@@ -30,8 +30,7 @@ namespace UnityEngine
             public TPEnemyPlane[] m_planeCs;
 
             /// <summary>
-            /// True while the instance is handed out; GetObjInList sets it, and nothing shown here
-            /// clears it.
+            /// True while the instance is handed out; GetObjInList sets it, and HideCreate clears it.
             /// </summary>
             public bool m_live;
 
@@ -175,6 +174,7 @@ namespace UnityEngine
                             foreach (TPEnemyPlane eb in m_createPoolList[i].m_list[j].m_planeCs)
                             {
                                 eb.m_isBehaviourAction = true;
+                                eb.m_isBehaviourReset = true;
                                 if (eb.gameObject.tag.Equals("Enemy"))
                                 {
                                     // Remove before Add keeps a plane from appearing twice in the
@@ -240,9 +240,10 @@ namespace UnityEngine
 
 
         /// <summary>
-        /// 隐藏
+        /// Parks a pooled plane off-screen with its weapons closed and frees it for GetObjInList;
+        /// false when obj is in no pool.
         /// </summary>
-        public void HideCreate(GameObject obj)
+        public bool HideCreate(GameObject obj)
         {
             for (int i = 0; i < m_createPoolList.Count; i++)
             {
@@ -251,12 +252,17 @@ namespace UnityEngine
                 {
                     if (cPool.m_list[j].m_obj == obj)
                     {
-                        // Hiding only moves the object off-screen; its live flag stays set.
                         obj.transform.localPosition = new Vector3(-10000, 0, obj.transform.localPosition.z);
-                        break;
+                        foreach (TPWeaponMotion wm in cPool.m_list[j].m_weapon)
+                        {
+                            wm.CloseWeapon();
+                        }
+                        cPool.m_list[j].m_live = false;
+                        return true;
                     }
                 }
             }
+            return false;
         }
 
         /// <summary>
@@ -401,6 +407,11 @@ namespace UnityEngine
                 return;
             }
 
+            // A pooled plane goes back to its pool, to be handed out again.
+            if (HideCreate(obj))
+            {
+                return;
+            }
             Object.Destroy(obj);
         }
     }

@@ -39,8 +39,58 @@ public class Host
             GameObject anchor = new GameObject("Anchor");
             anchor.transform.parent = root.transform;
             new GameObject("Texture").transform.parent = anchor.transform;
+            new GameObject("Camera").AddComponent<Camera>().transform.parent = root.transform;
             root.AddComponent<TPUIManager>();
+            return;
         }
+        GameObject camera = new GameObject("FightCamera");
+        camera.tag = "FightCamera";
+        camera.AddComponent<Camera>().orthographicSize = Screen.height / 2f;
+        camera.AddComponent<TPMoveCamera>();
+        GameObject bg = new GameObject("BG");
+        bg.tag = "BG";
+        bg.AddComponent<Renderer>();
+        bg.AddComponent<ScrollUV>();
+        bg.AddComponent<TPMoveBG>();
+        new GameObject("Bullet");
+        new GameObject("Create");
+        new GameObject("Effect");
+        GameObject manager = new GameObject("TPRootManager");
+        Library(manager, "BulletLibrary", 30, "Bullet/PlayerBullet", "Bullet/EnemyBullet");
+        Library(manager, "CreateLibrary", 8, "Plane/Enemy/Enemy1");
+        Library(manager, "PropLibrary", 5, "Item/gold", "Item/Text");
+        Library(manager, "EffectLibrary", 5, "Effect/Explode");
+        manager.AddComponent<TPRootManager>();
+        // The player's manager rides with the camera, so the plane keeps its place on screen.
+        GameObject player = new GameObject("TPPlayerManager");
+        player.transform.parent = camera.transform;
+        player.AddComponent<TPPlayerManager>();
+        // One enemy a second for a minute, in three lanes just above the screen.
+        TPEnemyCreate create = new GameObject("EnemyCreate").AddComponent<TPEnemyCreate>();
+        create.m_prefabs = new GameObject[60];
+        create.m_positions = new Vector3[60];
+        create.m_times = new float[60];
+        for (int i = 0; i < 60; i++)
+        {
+            create.m_prefabs[i] = Prefab("Plane/Enemy/Enemy1");
+            create.m_positions[i] = new Vector3((i % 3 - 1) * 150, 520, 0);
+            create.m_times[i] = 1 + i;
+        }
+    }
+
+    private static GameObject Prefab(string path)
+    {
+        return (GameObject)Resources.Load("Prefabs/" + path);
+    }
+
+    /// <summary>A library child of TPRootManager: the prefabs it preloads, each so many times.</summary>
+    private static void Library(GameObject manager, string name, int count, params string[] paths)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = manager.transform;
+        TPLibrary library = go.AddComponent<TPLibrary>();
+        library.m_prefab = Array.ConvertAll(paths, Prefab);
+        library.m_prefabNum = Array.ConvertAll(paths, p => count);
     }
 
     private void ReportScreens()
@@ -176,6 +226,9 @@ public class Host
         UISprite sprite = t.GetComponent<UISprite>();
         tk2dTextMesh mesh = t.GetComponent<tk2dTextMesh>();
         string shown = label != null ? " \"" + label.text + "\"" : sprite != null ? " [" + sprite.spriteName + "]" : mesh != null ? " \"" + mesh.text + "\"" : string.Empty;
+        // Outside the UI, where objects move, each shows its place.
+        if (t.root.GetComponent<TPUIManager>() == null)
+            shown += " at " + t.localPosition;
         m_print(new string(' ', depth * 2) + t.name + shown);
         for (int i = 0; i < t.childCount; i++)
             Look(t.GetChild(i), depth + 1);
