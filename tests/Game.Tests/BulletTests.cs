@@ -75,4 +75,24 @@ public class BulletTests : GameTest
         Assert.Equal(100, parked.m_blood);
         Assert.True(bullet.GetComponent<TPBullet>().m_alive);
     }
+
+    [Theory]
+    [InlineData(true, 29f, 1)]
+    [InlineData(true, 31f, 2)]
+    [InlineData(false, 0f, 2)]
+    public void OnlyAnEnemyBulletHitsThePlayerAndOnlyWithinThePlayersRadius(bool isEnemy, float distance, int bloodLeft)
+    {
+        TPPlayerPlane player = new GameObject("Player").AddComponent<TPPlayerPlane>();
+        player.m_radiusForCollision = 30;
+        player.m_matchTime = -1;
+        player.m_blood = 2;
+        GameObject bullet = TPBulletManager.Instance.CreatBullet(BulletPrefab(isEnemy));
+        bullet.GetComponent<TPBullet>().m_attack = 1;
+        bullet.GetComponent<TPBullet>().m_speed = 0;
+        bullet.transform.position = new Vector3(distance, 0, 0);
+
+        TPBulletManager.Instance.MyUpdate();
+
+        Assert.Equal(bloodLeft, player.m_blood);
+    }
 }

@@ -1,0 +1,142 @@
+using UnityEngine;
+using Xunit;
+
+public class FightTests : GameTest
+{
+    private const string Returning = "{\"NewPlayer\": 1, \"FirstLogin\": 1}";
+
+    /// <summary>A first launch goes on to level 13; a returning player's Begin (as TPUpMenu does it) to level 1.</summary>
+    private Host StartFight(string prefs)
+    {
+        TPCommonManager.OnResetOfPlayerData();
+        Host host = StartGame(prefs);
+        host.Execute("wait 3");
+        if (prefs != null)
+        {
+            TPCommonManager.s_ZenviRioManager.OnDestroyUI();
+            TPCommonManager.s_ZenviRioManager.OnCreateUI(E_UIType.LOADUI);
+        }
+        host.Execute("wait 1");
+        return host;
+    }
+
+    private static TPPlayerPlane Player()
+    {
+        return GameObject.Find("FightCamera/TPPlayerManager/Player").GetComponent<TPPlayerPlane>();
+    }
+
+    private static string Score()
+    {
+        return GameObject.Find("UI Root/FightUI/TopLeft/scores").GetComponent<UILabel>().text;
+    }
+
+    /// <summary>Hands out a pooled enemy away from the player's line of fire and kills it once it is set up.</summary>
+    private static TPEnemyPlane Kill()
+    {
+        GameObject go = TPCreateManager.GetInstance.GetObjInList((GameObject)Resources.Load("Prefabs/Plane/Enemy/Enemy1"));
+        go.transform.position = new Vector3(-250, 300, 0);
+        EngineLoop.Run(0.3f);
+        TPEnemyPlane enemy = go.GetComponent<TPEnemyPlane>();
+        enemy.OnHittedByPlane(1000);
+        return enemy;
+    }
+
+    [Theory]
+    [InlineData(null, 13, 103, "LV2")]
+    [InlineData(Returning, 1, 101, "LV1")]
+    public void TheLevelLoadsWithThePlayersPlaneFiringAndTheFightUI(string prefs, int level, int plane, string weapon)
+    {
+        StartFight(prefs);
+
+        Assert.Equal(level, Application.loadedLevel);
+        Assert.Contains("[screen opened] FightUI", m_printed);
+        Assert.Equal(plane, (int)TPCommonManager.s_MySelectPlaneId);
+        Assert.True(Player().transform.Find(weapon).gameObject.activeSelf);
+        Assert.Contains(GameObject.Find("Bullet").GetComponentsInChildren<TPBullet>(), b => b.m_alive && !b.m_isEnemy);
+        Assert.Empty(m_errors);
+    }
+
+    [Fact]
+    public void ADragMovesThePlaneWithTheFingerAndNoFurtherThanItsBounds()
+    {
+        Host host = StartFight(null);
+        Vector3 start = Player().transform.localPosition;
+
+        host.Execute("touch 320 480");
+        host.Execute("touch 380 450");
+        Assert.Equal(start + new Vector3(60, -30, 0), Player().transform.localPosition);
+        for (int x = 460; x <= 940; x += 80)
+            host.Execute("touch " + x + " 450");
+        host.Execute("release");
+
+        Assert.Equal(320f, Player().transform.localPosition.x);
+    }
+
+    [Fact]
+    public void EnemiesComeDieToThePlayersBulletsExplodeAndDropGold()
+    {
+        Host host = StartFight(null);
+        bool came = false, exploded = false, dropped = false;
+        for (int i = 0; i < 40; i++)
+        {
+            host.Execute("wait 0.5");
+            came |= TPCommonManager.s_enemyAliveList.Exists(TPBullet.IsTarget);
+            exploded |= System.Array.Exists(GameObject.Find("Effect").GetComponentsInChildren<ParticleSystem>(), p => p.isPlaying);
+            GameObject drop = Host.FindActive("Item_gold");
+            dropped |= drop != null && drop.transform.position.x > -400;
+        }
+
+        Assert.True(came && exploded && dropped);
+        Assert.True(int.Parse(Score()) >= 500);
+        Assert.Empty(m_errors);
+    }
+
+    [Fact]
+    public void APickedUpGoldScoresAndTheHudShowsLivesAndBombs()
+    {
+        Host host = StartFight(null);
+        TPCreateManager.GetInstance.m_enemyList.Clear();
+        GameObject gold = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Item/gold"));
+        gold.transform.position = Player().transform.position;
+
+        host.Execute("wait 1.5");
+
+        Assert.Equal("100", Score());
+        Assert.Equal("2", GameObject.Find("UI Root/FightUI/BottomLeft/live/num").GetComponent<UILabel>().text);
+        Assert.Equal("boom0", GameObject.Find("UI Root/FightUI/BottomLeft/boom/boomNum").GetComponent<UISprite>().spriteName);
+    }
+
+    [Theory]
+    [InlineData(2, 0f, 1f, false)]
+    [InlineData(3, 0f, 1.01f, true)]
+    [InlineData(4, 0f, 1.02f, true)]
+    [InlineData(3, 5.5f, 1f, false)]
+    public void FromTheThirdKillInFourSecondsEachKillRaisesTheCombo(int kills, float after, float bonus, bool shown)
+    {
+        Host host = StartFight(null);
+        TPCreateManager.GetInstance.m_enemyList.Clear();
+        for (int i = 0; i < kills; i++)
+            Kill();
+        // The fight runs at a time scale of 0.8.
+        host.Execute("wait " + after);
+
+        Assert.Equal(bonus, (float)TPCommonManager.s_scoresBonus_a4, 4);
+        Assert.Equal(shown, GameObject.Find("UI Root/FightUI").transform.Find("Left/hits").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ADeadEnemyGoesBackToThePoolAndComesAgainWhole()
+    {
+        StartFight(null);
+        TPCreateManager.GetInstance.m_enemyList.Clear();
+        TPEnemyPlane first = Kill();
+        Assert.Equal(-10000f, first.transform.localPosition.x);
+
+        TPEnemyPlane again = Kill();
+
+        Assert.Same(first, again);
+        Assert.Equal(-10000f, again.transform.localPosition.x);
+        Assert.Equal(40 - 1000, again.m_blood);
+        Assert.Empty(m_errors);
+    }
+}
