@@ -135,9 +135,7 @@ public class TPBuyDebrisShow : MonoBehaviour
                 }
                 if (TPCommonManager.s_debris.ContainsKey(m_petData.debrisID))
                 {
-#if UNITY_ANDROID
                     JavaHelper.Buy("007", net.m_debrisNum, m_debrisPrice * net.m_debrisNum);
-#endif
 
                     TPCommonManager.s_debris[m_petData.debrisID].number = m_petData.number;
                     TPCommonManager.s_diamondCount = m_petData.diamond;

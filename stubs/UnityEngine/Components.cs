@@ -177,7 +177,7 @@ namespace UnityEngine
     }
 
     /// <summary>The phone's Java side. Calls only print a line, but a purchase answers unpaid.</summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         /// <summary>Where the billing side sends its answer: the object's name and the method.</summary>
         public static string payReceiver = "UI Root";
@@ -206,6 +206,10 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName) where T : AndroidJavaObject
         {
             return (T)Activator.CreateInstance(typeof(T), m_className + "." + fieldName);
+        }
+
+        public void Dispose()
+        {
         }
     }
 
