@@ -16,6 +16,8 @@ public static class Program
                 prefs = args[i + 1];
             else if (args[i] == "--seed")
                 UnityEngine.Random.InitState(int.Parse(args[i + 1]));
+            else if (args[i] == "--server")
+                TPCommonManager.s_loginBaseUrl = NetManager.OnGetInstances().loginBaseUrl = args[i + 1];
         }
         prefs = Path.GetFullPath(prefs);
         PlayerPrefs.path = prefs;
