@@ -50,6 +50,27 @@ public class PetTests : GameTest
         Assert.Empty(m_errors);
     }
 
+    [Fact]
+    public void InAClassicGameTheFightingPetFliesBesideThePlaneAndFires()
+    {
+        Host host = OpenPets(0);
+        host.Execute("tap " + Grid + "1/btn/Buy");
+        host.Execute("tap " + Grid + "1/btn/Fight");
+        host.Execute("tap " + "UI Root/PetUI/BottomLeft/down/return");
+        host.Execute("wait 1");
+        host.Execute("tap ClassicStartBtn");
+        host.Execute("tap BeginBtn");
+        host.Execute("wait 4");
+
+        Transform player = GameObject.Find("FightCamera/TPPlayerManager/Player").transform;
+        foreach (float x in new[] { -60f, 60f })
+        {
+            Assert.NotNull(player.Find("anchor" + (x < 0 ? 1 : 2) + "/PetPlane1(Clone)"));
+            Assert.Contains(GameObject.Find("Bullet").GetComponentsInChildren<TPBullet>(), b => b.m_alive && b.transform.position.x == player.position.x + x);
+        }
+        Assert.Empty(m_errors);
+    }
+
     [Theory]
     [InlineData(2, 20000, false, 0, 1, 1)]
     [InlineData(2, 19999, false, 19999, 1, 0)]
