@@ -76,6 +76,36 @@ public class Host
             create.m_positions[i] = new Vector3((i % 3 - 1) * 150, 520, 0);
             create.m_times[i] = 1 + i;
         }
+        if (index == 13)
+            Guide(camera.GetComponent<TPMoveCamera>());
+    }
+
+    /// <summary>The tutorial level's guide: its camera holds the panels, shown only while it is on.
+    /// The camera reaches the last step (4500) in about two minutes.</summary>
+    private static void Guide(TPMoveCamera fightCamera)
+    {
+        fightCamera.m_cameraSpeed = 40;
+        GameObject go = new GameObject("NewbieGuide");
+        TPNewbieGuide guide = go.AddComponent<TPNewbieGuide>();
+        guide.m_camera = Child(go, "Camera", false);
+        guide.m_root = Child(guide.m_camera, "root", true);
+        guide.m_screen = Child(guide.m_camera, "screen", false);
+        guide.m_boomShow = Child(guide.m_camera, "boomShow", false);
+        guide.m_boomShow.AddComponent<BoxCollider>();
+        guide.m_f1 = Child(guide.m_root, "f1", false);
+        guide.m_btnF1 = Child(guide.m_f1, "btnF1", true);
+        guide.m_btnF1.AddComponent<BoxCollider>();
+        guide.m_g = new List<GameObject>();
+        for (int i = 0; i < 5; i++)
+            guide.m_g.Add(Child(guide.m_root, "g" + i, false));
+    }
+
+    private static GameObject Child(GameObject parent, string name, bool active)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.SetActive(active);
+        return go;
     }
 
     private static GameObject Prefab(string path)
