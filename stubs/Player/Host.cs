@@ -10,6 +10,7 @@ public class Host
 {
     private readonly HashSet<GameObject> m_screens = new HashSet<GameObject>();
     private readonly Action<string> m_print;
+    private GameObject m_tapped;
 
     public Host(Action<string> print)
     {
@@ -146,6 +147,15 @@ public class Host
                 Tap(arg);
                 EngineLoop.Frame();
                 break;
+            case "type":
+                // Typing goes to the last tapped input, into its label, as NGUI's selected input.
+                UILabel label = m_tapped == null ? null : m_tapped.GetComponentInChildren<UILabel>();
+                if (label == null)
+                    m_print("nothing to type into");
+                else
+                    label.text = arg;
+                EngineLoop.Frame();
+                break;
             case "touch":
                 string[] xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 Input.Touch(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
@@ -198,6 +208,7 @@ public class Host
             m_print("nothing to tap at " + path);
             return;
         }
+        m_tapped = go;
         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: the program's start. It sets the PlayerPrefs file and the data
 // folder, boots scene 0 and reads a player's commands from standard input, one a line:
-//   tap <object path or name> | touch <x> <y> | release | key <KeyCode> | wait <seconds> | look [path] | prefs | quit
+//   tap <object path or name> | type <text> | touch <x> <y> | release | key <KeyCode> | wait <seconds> | look [path] | prefs | quit
 using System;
 using System.IO;
 using UnityEngine;
