@@ -59,12 +59,9 @@ public class TPBossPlane : TPEnemyPlane
 		}
 	}
 
-	/// <summary>
-	/// Does not call base.OnInit, so the score and health scaling and phase setup of TPEnemyPlane
-	/// are not applied here.
-	/// </summary>
 	protected override void OnInit()
 	{
+		base.OnInit();
 		m_planeType = E_PLANETYPE.BOSS;
 
 		m_nowForDeath = Time.time;

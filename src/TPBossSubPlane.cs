@@ -9,9 +9,6 @@ public class TPBossSubPlane : TPEnemyPlane
 	public E_TYPEOFBOSSSTATUS m_typeOfBossStatus;
 	public GameObject[] m_parts;
 
-	[HideInInspector]
-	public bool m_unMatched;
-
 	private bool m_deathEffect;
 
 	protected override void OnInit()
@@ -20,7 +17,7 @@ public class TPBossSubPlane : TPEnemyPlane
 
 	protected override void OnBeHitted(int m_attack)
 	{
-		if(m_unMatched)
+		if(m_isUnMatched)
 			return;
 		//use parent blood
 		if(m_TPBossPlane.m_typeOfBossStatus == m_typeOfBossStatus)

@@ -229,6 +229,7 @@ public class TPFightingUI : MonoBehaviour {
 		
 		TPPlayerPlane.eventBonusToSurviveForPlayer+=TPPlayerPlane_eventBonusToSurviveForPlayer;
 		
+		TPBossPlane.eventHurtForBoss+=TPBossPlane_eventHurtForBoss;
 		TPBossPlaneForEntirety.eventHurtForBoss+=TPBossPlaneForEntirety_eventHurtForBoss;
 		TPPlayerPlane.eventDeathForPlayer+=TPPlayerPlane_eventDeathForPlayer;
 		
@@ -1126,6 +1127,7 @@ public class TPFightingUI : MonoBehaviour {
 		
 		TPPlayerPlane.eventBonusToSurviveForPlayer-=TPPlayerPlane_eventBonusToSurviveForPlayer;
 		
+		TPBossPlane.eventHurtForBoss-=TPBossPlane_eventHurtForBoss;
 		TPBossPlaneForEntirety.eventHurtForBoss-=TPBossPlaneForEntirety_eventHurtForBoss;
 		TPPlayerPlane.eventDeathForPlayer-=TPPlayerPlane_eventDeathForPlayer;
 		

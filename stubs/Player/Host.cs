@@ -57,7 +57,10 @@ public class Host
         new GameObject("Effect");
         GameObject manager = new GameObject("TPRootManager");
         Library(manager, "BulletLibrary", 30, "Bullet/PlayerBullet", "Bullet/EnemyBullet");
-        Library(manager, "CreateLibrary", 8, "Plane/Enemy/Enemy1");
+        // The boss levels (9 to 12) bring one boss: a multi-part one on odd levels, a single-body one on even.
+        bool boss = index >= 9 && index <= 12;
+        string enemy = boss ? "Plane/Boss/Boss" + (2 - index % 2) : "Plane/Enemy/Enemy1";
+        Library(manager, "CreateLibrary", boss ? 1 : 8, enemy);
         Library(manager, "PropLibrary", 5, "Item/gold", "Item/Text");
         Library(manager, "EffectLibrary", 5, "Effect/Explode");
         manager.AddComponent<TPRootManager>();
@@ -65,15 +68,16 @@ public class Host
         GameObject player = new GameObject("TPPlayerManager");
         player.transform.parent = camera.transform;
         player.AddComponent<TPPlayerManager>();
-        // One enemy a second for a minute, in three lanes just above the screen.
+        // One enemy a second for a minute, in three lanes just above the screen; or the boss, on screen.
+        int count = boss ? 1 : 60;
         TPEnemyCreate create = new GameObject("EnemyCreate").AddComponent<TPEnemyCreate>();
-        create.m_prefabs = new GameObject[60];
-        create.m_positions = new Vector3[60];
-        create.m_times = new float[60];
-        for (int i = 0; i < 60; i++)
+        create.m_prefabs = new GameObject[count];
+        create.m_positions = new Vector3[count];
+        create.m_times = new float[count];
+        for (int i = 0; i < count; i++)
         {
-            create.m_prefabs[i] = Prefab("Plane/Enemy/Enemy1");
-            create.m_positions[i] = new Vector3((i % 3 - 1) * 150, 520, 0);
+            create.m_prefabs[i] = Prefab(enemy);
+            create.m_positions[i] = boss ? new Vector3(0, 250, 0) : new Vector3((i % 3 - 1) * 150, 520, 0);
             create.m_times[i] = 1 + i;
         }
     }
@@ -202,7 +206,7 @@ public class Host
     }
 
     /// <summary>Prints the active objects under a path (every open screen when none is given), each
-    /// with its label's text or its sprite's name.</summary>
+    /// with its label's text, its sprite's name or its slider's value.</summary>
     private void Look(string path)
     {
         if (path.Length > 0)
@@ -225,7 +229,8 @@ public class Host
         UILabel label = t.GetComponent<UILabel>();
         UISprite sprite = t.GetComponent<UISprite>();
         tk2dTextMesh mesh = t.GetComponent<tk2dTextMesh>();
-        string shown = label != null ? " \"" + label.text + "\"" : sprite != null ? " [" + sprite.spriteName + "]" : mesh != null ? " \"" + mesh.text + "\"" : string.Empty;
+        UISlider slider = t.GetComponent<UISlider>();
+        string shown = label != null ? " \"" + label.text + "\"" : sprite != null ? " [" + sprite.spriteName + "]" : mesh != null ? " \"" + mesh.text + "\"" : slider != null ? " " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture) : string.Empty;
         // Outside the UI, where objects move, each shows its place.
         if (t.root.GetComponent<TPUIManager>() == null)
             shown += " at " + t.localPosition;
