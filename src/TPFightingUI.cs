@@ -575,6 +575,11 @@ public class TPFightingUI : MonoBehaviour {
 		{
 			return;
 		}
+		// A tap on the bomb button opens no prompt for a lethal hit.
+		if(go != null)
+		{
+			m_flagBoom = false;
+		}
 		
 		//The player person empty that return
 		if(TPCommonManager.s_Player == null)
@@ -641,7 +646,7 @@ public class TPFightingUI : MonoBehaviour {
 			case E_ItemType.Bomb:
 			{
 				TPCommonManager.s_boomNumForPlaying++;
-				OnChangeValueOfPrefab(E_TYPEOFSPRITE.BOOM);
+				AddBoom();
 				break;
 			}
 			case E_ItemType.Gold:
@@ -1265,6 +1270,7 @@ public class TPFightingUI : MonoBehaviour {
 		else
 		{
 			gameOverLocal.m_url = "update.htm";
+			TPCommonManager.s_playerName = PlayerPrefs.GetString("MyTopName");
 			int temphistoryScore = 0;
 			if(PlayerPrefs.HasKey("UserMaxScore"))
 			{

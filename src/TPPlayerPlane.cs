@@ -60,6 +60,7 @@ public class TPPlayerPlane : TPPlane
         m_isMatchedByTrudge = false;
         m_anchor1 = this.transform.Find("anchor1");
         m_anchor2 = this.transform.Find("anchor2");
+        m_protectObj = this.transform.Find("PlayerProtect").gameObject;
     }
 
     public void ShowScore(int score, float num)
@@ -77,7 +78,7 @@ public class TPPlayerPlane : TPPlane
     {
         if (m_protectObj != null)
         {
-            m_protectObj.SetActive(false);
+            m_protectObj.SetActive(true);
         }
     }
     private GameObject m_protectObj = null;

@@ -49,18 +49,13 @@ namespace UnityEngine
                 return;
             }
 
-            // Accumulates in place, so the caller's array is changed and repeated calls on the
-            // same array compound the sums.
-            for (int i = 1; i < probability.Length; i++)
-            {
-                probability[i] = probability[i] + probability[i - 1];
-            }
-
             // The max is exclusive for ints, so the roll is 1..100.
             int ran = UnityEngine.Random.Range(1, 101);       
+            int sum = 0;
             for (int i = 0; i < probability.Length; i++)
             {
-                if (ran <= probability[i])
+                sum += probability[i];
+                if (ran <= sum)
                 {
                     OnCreateProp(position, prefabs[i]);
                     break;

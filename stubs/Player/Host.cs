@@ -59,8 +59,10 @@ public class Host
         GameObject manager = new GameObject("TPRootManager");
         Library(manager, "BulletLibrary", 30, "Bullet/PlayerBullet", "Bullet/EnemyBullet");
         // The boss levels (9 to 12) bring one boss: a multi-part one on odd levels, a single-body one on even.
+        // A classic level (1 to 8) ends with the same boss after its enemies; the tutorial (13) has none.
         bool boss = index >= 9 && index <= 12;
-        string enemy = boss ? "Plane/Boss/Boss" + (2 - index % 2) : "Plane/Enemy/Enemy1";
+        string bossPath = "Plane/Boss/Boss" + (2 - index % 2);
+        string enemy = boss ? bossPath : "Plane/Enemy/Enemy1";
         Library(manager, "CreateLibrary", boss ? 1 : 8, enemy);
         Library(manager, "PropLibrary", 5, "Item/gold", "Item/Text");
         Library(manager, "EffectLibrary", 5, "Effect/Explode");
@@ -70,16 +72,17 @@ public class Host
         player.transform.parent = camera.transform;
         player.AddComponent<TPPlayerManager>();
         // One enemy a second for a minute, in three lanes just above the screen; or the boss, on screen.
-        int count = boss ? 1 : 60;
+        int count = boss ? 1 : index < 9 ? 61 : 60;
         TPEnemyCreate create = new GameObject("EnemyCreate").AddComponent<TPEnemyCreate>();
         create.m_prefabs = new GameObject[count];
         create.m_positions = new Vector3[count];
         create.m_times = new float[count];
         for (int i = 0; i < count; i++)
         {
-            create.m_prefabs[i] = Prefab(enemy);
-            create.m_positions[i] = boss ? new Vector3(0, 250, 0) : new Vector3((i % 3 - 1) * 150, 520, 0);
-            create.m_times[i] = 1 + i;
+            bool last = boss || i == 60;
+            create.m_prefabs[i] = Prefab(last ? bossPath : enemy);
+            create.m_positions[i] = last ? new Vector3(0, 250, 0) : new Vector3((i % 3 - 1) * 150, 520, 0);
+            create.m_times[i] = 1 + i + (last && !boss ? 2 : 0);
         }
         if (index == 13)
             Guide(camera.GetComponent<TPMoveCamera>());

@@ -38,7 +38,7 @@ namespace UnityEngine
         internal static void SetLoadedLevel(int index)
         {
             loadedLevel = index;
-            loadedLevelName = "Level" + index;
+            loadedLevelName = "Level" + index.ToString("00");
         }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)

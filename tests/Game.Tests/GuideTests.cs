@@ -19,18 +19,21 @@ public class GuideTests : GameTest
         Assert.True(player.transform.Find("anchor1").gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("FightPet"));
 
+        // Bombs that the enemies drop add to the count meanwhile.
         host.Execute("wait 70");
+        int boom = PlayerPrefs.GetInt("PlayerBoom");
         host.Execute("tap btnF1");
-        Assert.Equal(1, PlayerPrefs.GetInt("PlayerBoom"));
+        Assert.Equal(boom + 1, PlayerPrefs.GetInt("PlayerBoom"));
         host.Execute("tap boomShow");
-        Assert.Equal(0, PlayerPrefs.GetInt("PlayerBoom"));
+        Assert.Equal(boom, PlayerPrefs.GetInt("PlayerBoom"));
         Assert.True(player.activeInHierarchy);
 
         host.Execute("wait 50");
+        boom = PlayerPrefs.GetInt("PlayerBoom");
         host.Execute("tap btnF1");
         host.Execute("wait 1");
         Assert.Contains("[screen opened] mainUI", m_printed);
-        Assert.Equal(new[] { 1, 3500, 2, 2 }, new[] { PlayerPrefs.GetInt("NewPlayer"), PlayerPrefs.GetInt("PlayerGold"), PlayerPrefs.GetInt("PlayerLive"), PlayerPrefs.GetInt("PlayerBoom") });
+        Assert.Equal(new[] { 1, 3500, 2, boom + 2 }, new[] { PlayerPrefs.GetInt("NewPlayer"), PlayerPrefs.GetInt("PlayerGold"), PlayerPrefs.GetInt("PlayerLive"), PlayerPrefs.GetInt("PlayerBoom") });
         Assert.False(TPCommonManager.s_isPlayerNoHit);
         Assert.Empty(m_errors);
     }
