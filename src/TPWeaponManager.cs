@@ -168,6 +168,8 @@ public class TPWeaponManager : MonoBehaviour
     public void MyWeaponChange(int lastLevel, float intensifyTime = 6)
     {
         m_weaponNowLevel = m_weaponNowLevel + lastLevel;
+        // The level held is kept, so the overcharge turns off the child that is on.
+        TPCommonManager.s_playerOfWeapon = Mathf.Min(m_weaponNowLevel, m_maxLevel);
 
         if (m_weaponNowLevel > m_maxLevel)
         {

@@ -272,4 +272,18 @@ public class EndTests : GameTest
         Assert.Contains(then, m_printed);
         Assert.Equal(timeScale, Time.timeScale);
     }
+    [Fact]
+    public void ABombPurchaseDeclinedFromTheButtonAfterADeathCostsNoLife()
+    {
+        Host host = Fight();
+        Die(host, 3);
+        host.Execute("wait 2.5");
+        int lives = TPCommonManager.s_playerOfLive;
+
+        Run(host, "tap prop|tap ret|wait 0.5");
+
+        Assert.Contains("[screen opened] NboomUI", m_printed);
+        Assert.Equal(lives, (int)TPCommonManager.s_playerOfLive);
+        Assert.NotNull(GameObject.Find("FightCamera/TPPlayerManager/Player"));
+    }
 }

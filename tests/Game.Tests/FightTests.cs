@@ -139,4 +139,109 @@ public class FightTests : GameTest
         Assert.Equal(40 - 1000, again.m_blood);
         Assert.Empty(m_errors);
     }
+    private static int Count(string name)
+    {
+        return System.Linq.Enumerable.Count(EngineLoop.SceneObjects(), go => go.name == name);
+    }
+
+    [Fact]
+    public void AnEnemyFiresDownTheScreenAndItsBulletCostsTheHeldPlaneALife()
+    {
+        Host host = StartFight(Returning);
+        TPCreateManager.GetInstance.m_enemyList.Clear();
+        Player().ClosePlayerWeapon();
+        Player().m_matchTime = 0;
+        GameObject go = TPCreateManager.GetInstance.GetObjInList((GameObject)Resources.Load("Prefabs/Plane/Enemy/Enemy1"));
+        // It flies in out of the plane's line of fire and takes its heading, then holds still above the plane.
+        go.transform.position = Player().transform.position + new Vector3(200, 500, 0);
+        host.Execute("wait 0.6");
+        go.GetComponent<TPEnemyPlane>().m_isBehaviourAction = false;
+        go.transform.position = Player().transform.position + new Vector3(0, 400, 0);
+        int lives = TPCommonManager.s_playerOfLive;
+
+        host.Execute("wait 1.5");
+        TPBullet bullet = System.Array.Find(GameObject.Find("Bullet").GetComponentsInChildren<TPBullet>(), b => b.m_isEnemy && b.m_alive);
+        Assert.Equal(go.transform.position.x, bullet.transform.position.x, 1);
+        Assert.True(bullet.transform.position.y < go.transform.position.y - 50);
+        host.Execute("wait 1.5");
+
+        Assert.Equal(lives - 1, (int)TPCommonManager.s_playerOfLive);
+    }
+
+    /// <summary>Enemy1's drops follow its odds, which stay as they are from one drop to the next.</summary>
+    [Fact]
+    public void EnemyDropsFollowTheirOddsEveryTime()
+    {
+        StartGame(Returning);
+        TPEnemyPlane enemy = ((GameObject)Resources.Load("Prefabs/Plane/Enemy/Enemy1")).GetComponent<TPEnemyPlane>();
+        for (int i = 0; i < 300; i++)
+            TPItemManager.Instance.CreateProp(Vector3.zero, enemy.m_props, enemy.m_probabilitys, enemy.m_typeOfProbability);
+
+        Assert.Equal(new[] { 40, 10, 10, 10 }, enemy.m_probabilitys);
+        Assert.InRange(Count("Item_gold"), 90, 150);
+        foreach (string item in new[] { "Item_bullet", "Item_shield", "Item_bomb" })
+            Assert.InRange(Count(item), 15, 45);
+    }
+
+    /// <summary>Power-ups raise the weapon to LV2, then overcharge it with a beam for a while;
+    /// a shield opens the plane's shield and a bomb adds one to the HUD.</summary>
+    [Fact]
+    public void PickedUpItemsPowerUpTheWeaponOpenTheShieldAndAddABomb()
+    {
+        Host host = StartFight(Returning);
+        TPCreateManager.GetInstance.m_enemyList.Clear();
+        Transform player = Player().transform;
+        foreach (string item in new[] { "bullet", "shield", "bomb", "bullet" })
+        {
+            GameObject go = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Item/" + item));
+            go.transform.position = player.position;
+            host.Execute("wait 0.2");
+        }
+        Assert.False(player.Find("LV2").gameObject.activeSelf);
+        Assert.True(player.Find("PlayerProtect").gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("PlayerBoom"));
+        Assert.Equal("boom1", GameObject.Find("UI Root/FightUI/BottomLeft/boom/boomNum").GetComponent<UISprite>().spriteName);
+        TPEnemyPlane enemy = TPCreateManager.GetInstance.GetObjInList((GameObject)Resources.Load("Prefabs/Plane/Enemy/Enemy1")).GetComponent<TPEnemyPlane>();
+        enemy.transform.position = player.position + new Vector3(0, 300, 0);
+        enemy.m_blood = 100000;
+        host.Execute("wait 0.5");
+        Assert.True(player.Find("LV3/Beam").GetComponent<TPLaserBullet>().m_alive);
+        Assert.True(enemy.m_blood < 100000);
+
+        host.Execute("wait 8");
+
+        Assert.True(player.Find("LV2").gameObject.activeSelf);
+        Assert.False(player.Find("LV3").gameObject.activeSelf);
+        Assert.False(player.Find("LV3/Beam").GetComponent<TPLaserBullet>().m_alive);
+    }
+
+    /// <summary>A classic level's boss comes after its enemies; its death loads the next level, whose
+    /// digits the HUD shows, and after level 8 the game is over and asks for a name.</summary>
+    [Theory]
+    [InlineData(1, "Boss1", "[screen opened] loadUI", 2)]
+    [InlineData(8, "Boss2", "[screen opened] InputNameUI", 8)]
+    public void TheBossAfterAClassicLevelsEnemiesEndsTheLevel(int level, string boss, string then, int loaded)
+    {
+        Host host = StartGame(Returning);
+        host.Execute("wait 3");
+        host.Execute("tap UpgradeBtn");
+        TPCommonManager.s_level = level;
+        host.Execute("tap BeginBtn");
+        TPCommonManager.s_isPlayerNoHit = true;
+        // The fight runs at a time scale of 0.8: the boss comes at 63 s, after sixty enemies.
+        host.Execute("wait 80");
+        // The player's bullets hit what is tagged Enemy: the parts of Boss1, the body of Boss2.
+        foreach (TPEnemyPlane part in GameObject.Find("Create/" + boss).GetComponentsInChildren<TPEnemyPlane>())
+        {
+            if (part.CompareTag("Enemy"))
+                part.OnHittedByPlane(100000);
+        }
+        host.Execute("wait 12");
+
+        Assert.Contains(then, m_printed);
+        Assert.Equal(loaded, Application.loadedLevel);
+        Assert.Equal("lv0", GameObject.Find("UI Root/FightUI/TopRight/level/num/big").GetComponent<UISprite>().spriteName);
+        Assert.Equal("lv" + loaded, GameObject.Find("UI Root/FightUI/TopRight/level/num/litter").GetComponent<UISprite>().spriteName);
+        Assert.Empty(m_errors);
+    }
 }

@@ -27,6 +27,7 @@ public abstract class GameTest : IDisposable
         TPUIManager.m_nowUIType = E_UIType.LOGINUI;
         TPCommonManager.s_audioManager = null;
         TPCommonManager.s_isBossStyle = 0;
+        TPCommonManager.s_isPlayerNoHit = false;
         TPCommonManager.s_wingmanInfo.Clear();
         TPCommonManager.s_debris.Clear();
         TPCommonManager.s_enemyAliveList.Clear();

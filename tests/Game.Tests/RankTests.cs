@@ -160,4 +160,22 @@ public class RankTests : GameTest
         Assert.Equal(2000, TPCommonManager.s_planeUpgrade.fire);
         Assert.Empty(m_errors);
     }
+    [Fact]
+    public void AReturningPlayersBetterScoreGoesUpUnderTheSavedName()
+    {
+        Host host = StartGame(Returning);
+        host.Execute("wait 3");
+        Upload(host, "Ann", 10);
+        host.Execute("tap UpgradeBtn");
+        host.Execute("tap BeginBtn");
+        host.Execute("wait 4");
+        TPCommonManager.s_scores = 500;
+
+        TPFightingUI.fightUI.OnSendMsgOfGameOver();
+        host.Execute("wait 0.5");
+
+        Assert.Contains("[screen opened] GameEndUI", m_printed);
+        Assert.DoesNotContain("[screen opened] InputNameUI", m_printed);
+        Assert.Equal((int)TPCommonManager.s_scores, PlayerPrefs.GetInt("UserMaxScore"));
+    }
 }
