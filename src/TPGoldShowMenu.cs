@@ -31,5 +31,6 @@ public class TPGoldShowMenu : MonoBehaviour
         TPCommonManager.s_goldCount += gold;
         PlayerPrefs.SetInt("PlayerGold", (int)TPCommonManager.s_goldCount);
         m_label.text = "" + TPCommonManager.s_goldCount;
+        GetComponent<TPTopUI>().ShowDigits();
     }
 }

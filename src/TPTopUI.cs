@@ -21,6 +21,11 @@ public class TPTopUI : MonoBehaviour
             for(int i = 0; i < m_buyBtns.Length; i++)
                 UIEventListener.Get(m_buyBtns[i]).onClick += OnBtnClick;
         }
+        ShowDigits();
+    }
+
+    public void ShowDigits()
+    {
         TPImageReplaceWord.ShowScore(string.Empty + TPCommonManager.s_goldCount, m_Gold, 2, 2, 1f, false);
         TPImageReplaceWord.ShowScore(string.Empty + TPCommonManager.s_diamondCount, m_Diamond, 2, 2, 1f, false);
     }
@@ -57,12 +62,13 @@ public class TPTopUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Only gold is persisted. The diamond and type arguments are not used here.
+    /// Saves the gold, and the open top bar shows the gold and diamond counts. The type argument is not used here.
     /// </summary>
     public static void ShowGoldAndDiamond(int gold, int diamond,int type)
     {
         PlayerPrefs.SetInt("PlayerGold", gold);
-        
+        if (TPCommonManager.s_goldShowManager)
+            TPCommonManager.s_goldShowManager.ShowChangeGold(0);
     }
   
     private IEnumerator hideMainUI(float time, GameObject obj)

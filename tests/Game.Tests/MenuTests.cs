@@ -48,6 +48,29 @@ public class MenuTests : GameTest
         Assert.Empty(m_errors);
     }
 
+    private static string Digits(string name)
+    {
+        Transform digits = GameObject.Find("UI Root/GoldShow/Top/" + name).transform;
+        string text = "";
+        for (int i = 0; i < digits.childCount; i++)
+            text += digits.GetChild(i).name.Substring(2);
+        return text;
+    }
+
+    [Fact]
+    public void TheTopBarsDigitsFollowTheGoldAndDiamonds()
+    {
+        Host host = Menu();
+        Run(host, "tap UpgradeBtn|tap Up1");
+        Assert.Equal("4700", Digits("Gold"));
+
+        TPCommonManager.s_diamondCount = 51;
+        TPTopUI.ShowGoldAndDiamond(TPCommonManager.s_goldCount, TPCommonManager.s_diamondCount, 2);
+        host.Execute("wait 0.1");
+        Assert.Equal("51", Digits("Diamond"));
+        Assert.Empty(m_errors);
+    }
+
     [Fact]
     public void TooLittleGoldOpensTheGoldSupplyAndChangesNothing()
     {
