@@ -153,7 +153,7 @@ public class TPPlayerShow : MonoBehaviour
     void OnDestroy()
     {
         TPMainUI.eventPlaneChange -= OnChangePlane;
-        TPCommonManager.s_ZenviRioManager.OnRemoveType(E_UIType.PLAYER);
+        TPCommonManager.s_ZenviRioManager.OnRemoveType(E_UIType.PLAYER, gameObject);
         // The cache is static, so clearing it here also clears it for any other instance.
         m_objs.Clear();
         

@@ -523,9 +523,9 @@ public class TPUIManager : MonoBehaviour
     /// 除去UI类型
     /// </summary>
     /// <param name="type">类型</param>
-    public void OnRemoveType(E_UIType type)
+    public void OnRemoveType(E_UIType type, GameObject go)
     {
-        if (m_dicForUI.ContainsKey(type))
+        if (m_dicForUI.ContainsKey(type) && m_dicForUI[type] == go)
         {
             m_dicForUI.Remove(type);
         }

@@ -167,6 +167,16 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void ALogoutLeavesNoPlanePreviewBesideTheMenus()
+    {
+        Host host = Menu();
+        Run(host, "tap SettingsBtn|wait 0.5|tap logoutBtn|wait 3|tap UpgradeBtn|wait 1");
+
+        Assert.Null(Host.FindActive("Player"));
+        Assert.Empty(m_errors);
+    }
+
+    [Fact]
     public void EscapeOpensTheQuitDialogWhoseOkQuits()
     {
         Host host = Menu();
