@@ -106,7 +106,8 @@ public class TPLogin : MonoBehaviour
         }
         else
         {
-            // First run: five attempts, and BossCount is not written.
+            // First run: five attempts, saved as BossCount.
+            PlayerPrefs.SetInt("BossCount", 5);
             TPCommonManager.s_bossStyleCount = 5;
             PlayerPrefs.SetString("LastTimeLogin", System.DateTime.Now.ToString("yyyyMMdd"));
         }

@@ -61,6 +61,15 @@ public class BossTests : GameTest
         Assert.Equal(expected, PlayerPrefs.GetInt("BossCount"));
     }
 
+    [Fact]
+    public void AFirstLaunchSavesTheBossCountItGives()
+    {
+        StartGame("{}");
+
+        Assert.Equal(5, TPCommonManager.s_bossStyleCount);
+        Assert.Equal(5, PlayerPrefs.GetInt("BossCount"));
+    }
+
     /// <summary>The parts, 400, 400 and 600 strong, are cleared in order; then one is hit for 100.</summary>
     [Theory]
     [InlineData("Left", 0, false, 1300, "Show")]
