@@ -304,6 +304,7 @@ public class TPBossEndUI : MonoBehaviour
 			PlayerPrefs.SetInt("BossCount", count);
 			TPCommonManager.s_bossStyleCount--;
 
+			TPCommonManager.OnResetOfPlayerData();
 			TPCommonManager.s_ZenviRioManager.OnDestroyUI();
 			TPCommonManager.s_ZenviRioManager.OnCreateUI(E_UIType.LOADUI);
 		}

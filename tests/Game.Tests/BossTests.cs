@@ -123,6 +123,21 @@ public class BossTests : GameTest
         Assert.Empty(m_errors);
     }
 
+    [Fact]
+    public void PlayAgainStartsTheNextFightFromAFreshScore()
+    {
+        Host host = BossFight(0);
+        TPBossPlane boss = GameObject.Find("Create/Boss1").GetComponent<TPBossPlane>();
+        foreach (string part in new[] { "Left", "Right", "Core" })
+            Part(boss, part).OnHittedByPlane(1000);
+        host.Execute("wait 10");
+
+        host.Execute("tap playAgain");
+        host.Execute("wait 6");
+        Assert.Equal("0", GameObject.Find("UI Root/FightUI/TopLeft/scores").GetComponent<UILabel>().text);
+        Assert.Empty(m_errors);
+    }
+
     /// <summary>Boss 1 to 4 are levels 9 to 12; the stars are the lives left.</summary>
     [Theory]
     [InlineData(9, 3, 500, 3)]
