@@ -61,6 +61,15 @@ public class BossTests : GameTest
         Assert.Equal(expected, PlayerPrefs.GetInt("BossCount"));
     }
 
+    [Fact]
+    public void AFirstLaunchSavesTheBossCountItGives()
+    {
+        StartGame("{}");
+
+        Assert.Equal(5, TPCommonManager.s_bossStyleCount);
+        Assert.Equal(5, PlayerPrefs.GetInt("BossCount"));
+    }
+
     /// <summary>The parts, 400, 400 and 600 strong, are cleared in order; then one is hit for 100.</summary>
     [Theory]
     [InlineData("Left", 0, false, 1300, "Show")]
@@ -111,6 +120,21 @@ public class BossTests : GameTest
         host.Execute("wait 2");
         Assert.Contains("[screen opened] " + opened, m_printed);
         Assert.Equal(left, PlayerPrefs.GetInt("BossCount"));
+        Assert.Empty(m_errors);
+    }
+
+    [Fact]
+    public void PlayAgainStartsTheNextFightFromAFreshScore()
+    {
+        Host host = BossFight(0);
+        TPBossPlane boss = GameObject.Find("Create/Boss1").GetComponent<TPBossPlane>();
+        foreach (string part in new[] { "Left", "Right", "Core" })
+            Part(boss, part).OnHittedByPlane(1000);
+        host.Execute("wait 10");
+
+        host.Execute("tap playAgain");
+        host.Execute("wait 6");
+        Assert.Equal("0", GameObject.Find("UI Root/FightUI/TopLeft/scores").GetComponent<UILabel>().text);
         Assert.Empty(m_errors);
     }
 

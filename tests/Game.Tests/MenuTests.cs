@@ -48,6 +48,29 @@ public class MenuTests : GameTest
         Assert.Empty(m_errors);
     }
 
+    private static string Digits(string name)
+    {
+        Transform digits = GameObject.Find("UI Root/GoldShow/Top/" + name).transform;
+        string text = "";
+        for (int i = 0; i < digits.childCount; i++)
+            text += digits.GetChild(i).name.Substring(2);
+        return text;
+    }
+
+    [Fact]
+    public void TheTopBarsDigitsFollowTheGoldAndDiamonds()
+    {
+        Host host = Menu();
+        Run(host, "tap UpgradeBtn|tap Up1");
+        Assert.Equal("4700", Digits("Gold"));
+
+        TPCommonManager.s_diamondCount = 51;
+        TPTopUI.ShowGoldAndDiamond(TPCommonManager.s_goldCount, TPCommonManager.s_diamondCount, 2);
+        host.Execute("wait 0.1");
+        Assert.Equal("51", Digits("Diamond"));
+        Assert.Empty(m_errors);
+    }
+
     [Fact]
     public void TooLittleGoldOpensTheGoldSupplyAndChangesNothing()
     {
@@ -140,6 +163,16 @@ public class MenuTests : GameTest
         Run(host, "wait 0.5|tap logoutBtn|wait 3");
         Assert.Equal(1, PlayerPrefs.GetInt("LoginOut"));
         Assert.InRange(m_printed.IndexOf("[screen opened] loginUI"), 0, m_printed.IndexOf("[screen opened] mainUI"));
+        Assert.Empty(m_errors);
+    }
+
+    [Fact]
+    public void ALogoutLeavesNoPlanePreviewBesideTheMenus()
+    {
+        Host host = Menu();
+        Run(host, "tap SettingsBtn|wait 0.5|tap logoutBtn|wait 3|tap UpgradeBtn|wait 1");
+
+        Assert.Null(Host.FindActive("Player"));
         Assert.Empty(m_errors);
     }
 
