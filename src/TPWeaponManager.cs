@@ -168,8 +168,6 @@ public class TPWeaponManager : MonoBehaviour
     public void MyWeaponChange(int lastLevel, float intensifyTime = 6)
     {
         m_weaponNowLevel = m_weaponNowLevel + lastLevel;
-        // The level held is kept, so the overcharge turns off the child that is on.
-        TPCommonManager.s_playerOfWeapon = Mathf.Min(m_weaponNowLevel, m_maxLevel);
 
         if (m_weaponNowLevel > m_maxLevel)
         {
@@ -197,6 +195,8 @@ public class TPWeaponManager : MonoBehaviour
             TPCommonManager.s_playerOfWeapon = m_maxLevel;
             return;
         }
+        // The level held is kept, so a later overcharge turns off the child that is on.
+        TPCommonManager.s_playerOfWeapon = m_weaponNowLevel;
 
         //过度替换
         if (this.transform.FindChild("LV"+(m_weaponNowLevel- lastLevel))!=null && this.transform.FindChild("LV" + m_weaponNowLevel)!=null)

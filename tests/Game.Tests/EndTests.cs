@@ -272,6 +272,7 @@ public class EndTests : GameTest
         Assert.Contains(then, m_printed);
         Assert.Equal(timeScale, Time.timeScale);
     }
+
     [Fact]
     public void ABombPurchaseDeclinedFromTheButtonAfterADeathCostsNoLife()
     {

@@ -139,6 +139,7 @@ public class FightTests : GameTest
         Assert.Equal(40 - 1000, again.m_blood);
         Assert.Empty(m_errors);
     }
+
     private static int Count(string name)
     {
         return System.Linq.Enumerable.Count(EngineLoop.SceneObjects(), go => go.name == name);

@@ -160,6 +160,7 @@ public class RankTests : GameTest
         Assert.Equal(2000, TPCommonManager.s_planeUpgrade.fire);
         Assert.Empty(m_errors);
     }
+
     [Fact]
     public void AReturningPlayersBetterScoreGoesUpUnderTheSavedName()
     {
