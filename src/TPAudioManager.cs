@@ -381,10 +381,7 @@ public class TPAudioManager : MonoBehaviour {
             {
                 audioSourceTemp.enabled = true;
             }
-            if (audioSourceTemp.name.Equals("xxxx"))
-            {
-                audioSourceTemp.PlayOneShot(m_bulletSend);
-            }
+            audioSourceTemp.PlayOneShot(m_bulletSend);
       
         }
 
