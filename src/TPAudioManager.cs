@@ -514,8 +514,8 @@ public class TPAudioManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Stops and clears the clip of every source except the music one; sources with no clip are
-    /// left as they are.
+    /// Stops and clears the clip of every source except the music one, those playing a one-shot
+    /// (which sets no clip) too.
     /// </summary>
     public void Clear()
     {
@@ -525,7 +525,7 @@ public class TPAudioManager : MonoBehaviour {
             {
                 if (m_audios[i])
                 {
-                    if (m_audios[i] != m_bgSourceMusic&& m_audios[i].clip != null)
+                    if (m_audios[i] != m_bgSourceMusic)
                     {
                         m_audios[i].Stop();
                         m_audios[i].clip = null;
