@@ -6,10 +6,10 @@ public class UmengManager : MonoBehaviour
 {
 
     /// <summary>
-    /// Starts true so the first pause callback after the Awake resume reports a pause; later calls
-    /// then alternate pause and resume.
+    /// Whether the application is paused, as Unity's last pause callback said; Awake reports a
+    /// resume.
     /// </summary>
-    private bool isPause=true;
+    private bool isPause=false;
   // Use this for initialization
 
     void Awake()
@@ -19,8 +19,9 @@ public class UmengManager : MonoBehaviour
         Analytics.onResume(Analytics.AppKey, Analytics.ChannelId);
     }
 
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
+        isPause = pauseStatus;
         if (isPause)
         {
             Analytics.onPause();
@@ -29,7 +30,6 @@ public class UmengManager : MonoBehaviour
         {
             Analytics.onResume(Analytics.AppKey, Analytics.ChannelId);
         }
-        isPause = !isPause;
 
     }
 

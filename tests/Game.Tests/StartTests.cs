@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -60,5 +63,27 @@ public class StartTests : GameTest
         Assert.Equal(102, PlayerPrefs.GetInt("MySelectPlaneID"));
         Assert.Equal("planeInfo0014", GameObject.Find("UI Root/mainUI/PlaneName").GetComponent<UISprite>().spriteName);
         Assert.Empty(m_errors);
+    }
+
+    [Fact]
+    public void TheAnalyticsReportThePauseAndResumeThatUnityTells()
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Host host = StartGame(Returning);
+            // On a phone Unity tells the scripts once after their start that the game is not paused.
+            EngineLoop.Broadcast("OnApplicationPause", false);
+            host.Execute("key Home");
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+
+        string[] calls = output.ToString().Split('\n').Where(l => l.StartsWith("Umeng Analytics.on")).Select(l => l.Substring(16, l.IndexOf('(') - 16)).ToArray();
+        Assert.Equal(new[] { "onResume", "onResume", "onPause", "onResume" }, calls);
     }
 }
