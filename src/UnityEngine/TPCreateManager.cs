@@ -394,7 +394,8 @@ namespace UnityEngine
                 }
             }
             //如果是子弹就不销毁,因为子弹全部在一个Create下
-            if (obj.name.StartsWith("Bullet") || obj.name.StartsWith("Player_"))
+            // An object already gone (null or destroyed) is left alone too.
+            if (!obj || obj.name.StartsWith("Bullet") || obj.name.StartsWith("Player_"))
             {
                 return;
             }

@@ -137,6 +137,8 @@ public class FightTests : GameTest
         Assert.Same(first, again);
         Assert.Equal(-10000f, again.transform.localPosition.x);
         Assert.Equal(40 - 1000, again.m_blood);
+        // An object already gone is left alone.
+        TPCreateManager.GetInstance.MyDestroy(null);
         Assert.Empty(m_errors);
     }
 
