@@ -436,6 +436,9 @@ public class TPItemComponent : MonoBehaviour {
     void OnDestroy()
     {
         Destroy(m_screen);
+        // A card placed without m_info returned from Start before finding its buttons.
+        if (m_btnBuy == null)
+            return;
         UIEventListener.Get(m_btnBuy).onClick -= OnBuy;
         UIEventListener.Get(m_btnUp).onClick -= OnUpgrade;
         UIEventListener.Get(m_btnOneUp).onClick -= OnUpgrade;
