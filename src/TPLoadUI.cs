@@ -89,10 +89,7 @@ public class TPLoadUI : MonoBehaviour
 
     private void OnCatPadMove()
     {
-        // At counts 7, 14 and so on the method returns at once and does not increment, so it stays
-        // on that value. The inner branch that hides all pads never runs.
-        if ((m_countForCat > 0 && m_countForCat % 7 == 0))
-        { return; }
+        // At count 7 every pad is hidden and the count starts again from 1.
         GameObject temp;
         bool isdeactive = false;
         for (int i = 0; i < m_catpads.Length; i++)
