@@ -265,14 +265,14 @@ public class TPMainUI : MonoBehaviour
         }
     }
 
-    void OnDstroy()
+    void OnDestroy()
     {
         UIEventListener.Get(m_beginGameBtn).onClick -= OnGameClick;
         UIEventListener.Get(m_bossGameBtn).onClick -= OnGameClick;
         UIEventListener.Get(m_planeUpBtn).onClick -= OnGameClick;
         UIEventListener.Get(m_setBtn).onClick -= OnGameClick;
         UIEventListener.Get(m_rankBtn).onClick -= OnGameClick;
-        UIEventListener.Get(m_tyrantBtn).onClick -= OnGameClick;
+        UIEventListener.Get(m_tyrantBtn).onClick -= OnTyrantBtn;
         UIEventListener.Get(m_leftBtn).onClick -= OnMoveClick;
         UIEventListener.Get(m_rightBtn).onClick -= OnMoveClick;
         PlayerPrefs.SetInt("MySelectPlaneID", m_selectPlaneId);
