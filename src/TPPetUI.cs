@@ -244,12 +244,12 @@ public class TPPetUI : MonoBehaviour
         m_nameSprite.spriteName = "petname" + TPCommonManager.s_wingmanID;
         m_left.SetActive(true);
         m_right.SetActive(true);
-        // The two cases exclude each other, so with a single card only the left arrow is hidden.
+        // With a single card both arrows are hidden.
         if (m_itempos == 0)
         {
             m_left.SetActive(false);
         }
-        else if (m_itempos == m_scroll.childCount - 1)
+        if (m_itempos == m_scroll.childCount - 1)
         {
             m_right.SetActive(false);
         }
