@@ -452,7 +452,6 @@ public class TPUIManager : MonoBehaviour
             if (null != tp)
             {
                 Destroy(tp);
-                return;
             }
             tp = m_topUI.transform.FindChild("Top").gameObject.AddComponent<TweenPosition>();
             if (0 == type)
