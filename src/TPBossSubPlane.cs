@@ -17,7 +17,8 @@ public class TPBossSubPlane : TPEnemyPlane
 
 	protected override void OnBeHitted(int m_attack)
 	{
-		if(m_isUnMatched)
+		// A part whose health is gone takes no more hits while its death effect plays.
+		if(m_isUnMatched || m_blood <= 0)
 			return;
 		//use parent blood
 		if(m_TPBossPlane.m_typeOfBossStatus == m_typeOfBossStatus)

@@ -64,8 +64,8 @@ public class TPStayBehaviour :TPMotionBehaviour{
 		if(m_isArrive)
 		{
 			m_arrive = OnRandomVec (m_anchorPos);
-			m_dir = OnCalcDir(m_transform.position,m_arrive);
-			m_tempTime = OnCalcTime(m_transform.position,m_arrive);
+			m_dir = OnCalcDir(m_transform.localPosition,m_arrive);
+			m_tempTime = OnCalcTime(m_transform.localPosition,m_arrive);
 			m_isArrive = false;
 			m_currentTime = Time.time;
 		}

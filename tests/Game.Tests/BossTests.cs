@@ -98,6 +98,43 @@ public class BossTests : GameTest
         Assert.Empty(m_errors);
     }
 
+    /// <summary>A part with a destroy effect is hit again while the effect plays before it goes.</summary>
+    [Fact]
+    public void APartHitDuringItsDeathEffectCostsTheBossItsHealthOnce()
+    {
+        Host host = BossFight(0);
+        TPBossPlane boss = GameObject.Find("Create/Boss1").GetComponent<TPBossPlane>();
+        Part(boss, "Left").m_effectOfDestroy = (GameObject)Resources.Load("Prefabs/Effect/Explode");
+
+        Part(boss, "Left").OnHittedByPlane(400);
+        Part(boss, "Left").OnHittedByPlane(100);
+        Assert.Equal(1000, boss.m_blood);
+        Assert.Equal("Show", boss.m_behaviour_temp.name);
+        host.Execute("wait 1");
+
+        Assert.Equal("Phase2", boss.m_behaviour_temp.name);
+        Assert.Equal(0, boss.m_firstPhaseOfSubPlanesNum);
+        Assert.Empty(m_errors);
+    }
+
+    /// <summary>Phase 2 wanders the boss within 40 of where it stood, also when its parent is offset.</summary>
+    [Fact]
+    public void TheSecondPhaseWandersNearItsPlaceUnderAnOffsetParent()
+    {
+        Host host = BossFight(0);
+        TPBossPlane boss = GameObject.Find("Create/Boss1").GetComponent<TPBossPlane>();
+        GameObject.Find("Create").transform.position = new Vector3(500, 0, 0);
+        float x = boss.transform.localPosition.x;
+
+        Part(boss, "Left").OnHittedByPlane(400);
+        for (int i = 0; i < 10; i++)
+        {
+            host.Execute("wait 0.5");
+            Assert.InRange(boss.transform.localPosition.x, x - 41, x + 41);
+        }
+        Assert.Equal("Phase2", boss.m_behaviour_temp.name);
+    }
+
     [Theory]
     [InlineData(3, "playAgain", "loadUI", 1)]
     [InlineData(1, "playAgain", "ReminderShow", 0)]
