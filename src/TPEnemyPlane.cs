@@ -78,8 +78,8 @@ public class TPEnemyPlane : TPPlane
 		
 		OnChangeTheBlood();
 		
-		// Both arrays empty means no phases; if only one is empty the indexing below throws.
-		if(m_phaseList.Length == 0 && m_bloodLimitForPhase.Length == 0)
+		// Either array empty means no phases.
+		if(m_phaseList.Length == 0 || m_bloodLimitForPhase.Length == 0)
 		{
 			return;
 		}
@@ -256,19 +256,17 @@ public class TPEnemyPlane : TPPlane
 			{
 				GameObject shootSitGO = TPEffectManager.GetInstances().OnCreateEffect(m_effectOfDestroy);
 
-				if(shootSitGO == null)
+				// With no pooled effect, death goes on with no explosion: sound, score and drops still come.
+				if(shootSitGO != null)
 				{
-					// With no pooled effect, death returns here with no sound, score or drops.
-					return;
-				}
+					Vector3 tmpPos = transform.position;
+					tmpPos.z = -1;
+					shootSitGO.transform.position = tmpPos;
 
-				Vector3 tmpPos = transform.position;
-				tmpPos.z = -1;
-				shootSitGO.transform.position = tmpPos;
-
-				if(shootSitGO.GetComponent<TPEffect>()!= null)
-				{
-					shootSitGO.GetComponent<TPEffect>().m_effectPlayType = 0;
+					if(shootSitGO.GetComponent<TPEffect>()!= null)
+					{
+						shootSitGO.GetComponent<TPEffect>().m_effectPlayType = 0;
+					}
 				}
 			}
 			else

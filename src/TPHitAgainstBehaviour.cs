@@ -19,6 +19,7 @@ public class TPHitAgainstBehaviour : TPMotionBehaviour
     protected override void ExecuteForOneTime()
     {
         base.ExecuteForOneTime();
+        m_motionFlag = false;
 
         // With no target the aim is the node's own position, so the distance test at once switches
         // to the plane's current heading.

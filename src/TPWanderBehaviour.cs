@@ -109,8 +109,7 @@ public class TPWanderBehaviour:TPBehaviourTreeNode {
 
 	private Vector3 OnCalcDir(Vector3 arrive)
 	{
-		// Measures from this node's transform, not m_transform.
-		Vector3 dir = (arrive - base.transform.position).normalized;
+		Vector3 dir = (arrive - m_transform.position).normalized;
 		dir.z = 0;
 		return dir;
 	}

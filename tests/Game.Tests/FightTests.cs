@@ -140,6 +140,76 @@ public class FightTests : GameTest
         Assert.Empty(m_errors);
     }
 
+    [Fact]
+    public void AnEnemyDiesAndScoresThoughTheLevelPoolsNoExplosion()
+    {
+        Host host = StartFight(null);
+        TPCreateManager.GetInstance.m_enemyList.Clear();
+        TPEffectManager.GetInstances().MyUnLoad();
+
+        TPEnemyPlane enemy = Kill();
+        host.Execute("wait 0.5");
+
+        Assert.Equal(-10000f, enemy.transform.localPosition.x);
+        Assert.Equal("100", Score());
+        Assert.Empty(m_errors);
+    }
+
+    /// <summary>Hands out a pooled enemy whose own tree is held, to the right of the player and heading on (1, 0).</summary>
+    private static TPEnemyPlane Held(Host host)
+    {
+        TPCreateManager.GetInstance.m_enemyList.Clear();
+        Player().ClosePlayerWeapon();
+        TPEnemyPlane enemy = TPCreateManager.GetInstance.GetObjInList((GameObject)Resources.Load("Prefabs/Plane/Enemy/Enemy1")).GetComponent<TPEnemyPlane>();
+        host.Execute("wait 0.1");
+        enemy.m_isBehaviourAction = false;
+        enemy.transform.position = Player().transform.position + new Vector3(300, 0, 0);
+        enemy.m_curDirection = new Vector3(1, 0, 0);
+        return enemy;
+    }
+
+    [Fact]
+    public void ARamRunAgainTurnsTowardThePlayerThoughAnEarlierRunCameClose()
+    {
+        Host host = StartFight(Returning);
+        TPEnemyPlane enemy = Held(host);
+        Vector3 far = enemy.transform.position;
+        TPHitAgainstBehaviour node = new GameObject().AddComponent<TPHitAgainstBehaviour>();
+        node.m_transform = enemy.transform;
+        node.m_multiply = 1;
+        node.Init();
+        enemy.transform.position = Player().transform.position + new Vector3(0, 30, 0);
+        node.Execute();
+
+        node.Init();
+        enemy.transform.position = far;
+        enemy.m_curDirection = new Vector3(1, 0, 0);
+        for (int i = 0; i < 10; i++)
+            node.Execute();
+
+        Assert.True(enemy.m_curDirection.x < 0);
+    }
+
+    [Fact]
+    public void AWanderNodeOnAnotherObjectMovesThePlaneStraightToItsTarget()
+    {
+        Host host = StartFight(Returning);
+        TPEnemyPlane enemy = Held(host);
+        Vector3 start = enemy.transform.position;
+        TPWanderBehaviour node = new GameObject().AddComponent<TPWanderBehaviour>();
+        node.transform.position = start + new Vector3(0, -300, 0);
+        node.m_transform = enemy.transform;
+        // The target is 300 to the plane's left.
+        node.m_skewingToCamera = start - GameObject.Find("FightCamera").transform.position + new Vector3(-300, 0, 0);
+        node.Init();
+
+        for (int i = 0; i < 10; i++)
+            node.Execute();
+
+        Assert.True(enemy.transform.position.x < start.x - 10);
+        Assert.InRange(enemy.transform.position.y, start.y - 1, start.y + 1);
+    }
+
     private static int Count(string name)
     {
         return System.Linq.Enumerable.Count(EngineLoop.SceneObjects(), go => go.name == name);
