@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 
-[RequireComponent(typeof(Material))]
+[RequireComponent(typeof(Renderer))]
 public class ScrollUV : MonoBehaviour {
 
 	private Material _material;

@@ -27,11 +27,10 @@ public class TPDestroyPlaneMotion : MonoBehaviour
 
 			for(int i=0;i<m_rotates.Length;i++)
 			{
-				// Adds raw quaternion z components, not angles, and the result is not normalized.
-				tm_tempRotateZ+=m_rotates[i].transform.localRotation.z;
+				tm_tempRotateZ+=m_rotates[i].transform.localEulerAngles.z;
 			}
 
-			m_effectObj.transform.localRotation = new Quaternion(0f,0f,tm_tempRotateZ,1f);
+			m_effectObj.transform.localRotation = Quaternion.Euler(0f,0f,tm_tempRotateZ);
 		}
 	}
 }

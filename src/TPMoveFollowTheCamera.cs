@@ -21,7 +21,7 @@ public class TPMoveFollowTheCamera : MonoBehaviour
 			return;
 		
 		// Moves up at the camera's speed so the object keeps its place on screen.
-		m_tf.localPosition += new Vector3(0,m_camera.m_cameraSpeed * Time.deltaTime,0);
+		m_tf.localPosition += new Vector3(0,m_camera.m_cameraSpeed * Time.deltaTime * TPCommonManager.s_bgScale,0);
 
 	}
 }

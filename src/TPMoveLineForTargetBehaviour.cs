@@ -35,9 +35,8 @@ public class TPMoveLineForTargetBehaviour : TPBehaviourTreeNode {
 			m_flag = true;
 		}
 
-		// Stops within 5 units of the target; a speed large enough to step past that zone in one
-		// frame keeps the plane running past it.
-		if(Vector3.Distance(m_transform.position, m_target) < 5)
+		// Stops within 5 units of the target, or within one step of it when a step is longer.
+		if(Vector3.Distance(m_transform.position, m_target) < Mathf.Max(5, m_speed * Time.deltaTime))
 		{
 			return TPBehaviourTreeNode.E_BEHAVIOUR_STATUS.SUCCESS;
 		}

@@ -3,7 +3,7 @@ using UnityEngine;
 public class TPShadowComponent : MonoBehaviour
 {
 	public GameObject m_shadowObject = null;
-	public Color m_shadowSpriteColor = new Color(0,0,0,120);
+	public Color m_shadowSpriteColor = new Color(0,0,0,120/255f);
 
 	//阴影贴图的比例
 	public Vector3 m_shadowSpriteScale = new Vector3(0.50f,0.50f,1f);

@@ -48,14 +48,14 @@ public class TPStayBehaviour :TPMotionBehaviour{
 		{
 			OnMove();
 			m_transform.localPosition += m_dir * m_offsiteSpeed * Time.deltaTime;
-			Vector3 temp = m_CameraSpeed * Vector3.up * Time.deltaTime;
+			Vector3 temp = m_CameraSpeed * TPCommonManager.s_bgScale * Vector3.up * Time.deltaTime;
 			// Shifts the anchor with the camera so wander targets keep pace with the scroll.
 			m_transform.localPosition += temp;
 			m_anchorPos += temp;
 		}
 		else
 		{
-			m_transform.localPosition += m_CameraSpeed * Vector3.up * Time.deltaTime;
+			m_transform.localPosition += m_CameraSpeed * TPCommonManager.s_bgScale * Vector3.up * Time.deltaTime;
 		}
 	}
 

@@ -96,7 +96,7 @@ public class TPWanderBehaviour:TPBehaviourTreeNode {
 		{
 			m_transform.position += m_dir * m_speed * Time.deltaTime;
 			// Adds the camera scroll on top so the wander stays in view.
-			m_transform.localPosition += new Vector3 (0,m_CameraSpeed * Time.deltaTime,0);
+			m_transform.localPosition += new Vector3 (0,m_CameraSpeed * Time.deltaTime * TPCommonManager.s_bgScale,0);
 		}
 	}
 
