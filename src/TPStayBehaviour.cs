@@ -48,14 +48,14 @@ public class TPStayBehaviour :TPMotionBehaviour{
 		{
 			OnMove();
 			m_transform.localPosition += m_dir * m_offsiteSpeed * Time.deltaTime;
-			Vector3 temp = m_CameraSpeed * Vector3.up * Time.deltaTime;
+			Vector3 temp = m_CameraSpeed * TPCommonManager.s_bgScale * Vector3.up * Time.deltaTime;
 			// Shifts the anchor with the camera so wander targets keep pace with the scroll.
 			m_transform.localPosition += temp;
 			m_anchorPos += temp;
 		}
 		else
 		{
-			m_transform.localPosition += m_CameraSpeed * Vector3.up * Time.deltaTime;
+			m_transform.localPosition += m_CameraSpeed * TPCommonManager.s_bgScale * Vector3.up * Time.deltaTime;
 		}
 	}
 
@@ -64,8 +64,8 @@ public class TPStayBehaviour :TPMotionBehaviour{
 		if(m_isArrive)
 		{
 			m_arrive = OnRandomVec (m_anchorPos);
-			m_dir = OnCalcDir(m_transform.position,m_arrive);
-			m_tempTime = OnCalcTime(m_transform.position,m_arrive);
+			m_dir = OnCalcDir(m_transform.localPosition,m_arrive);
+			m_tempTime = OnCalcTime(m_transform.localPosition,m_arrive);
 			m_isArrive = false;
 			m_currentTime = Time.time;
 		}
