@@ -11,7 +11,7 @@ public class NetManager  {
 	public  string baseUrl=string.Empty;
 	public  string rankDataUrl = string.Empty;
 
-	public string loginBaseUrl = "http://plane.example/Plane/";
+	public string loginBaseUrl = "https://plane.example/Plane/";
 
 	public string planeBuyUrl = "fj/buyPlane.htm";
 	public string planeUpgradeUrl = "fj/upPlane.htm";

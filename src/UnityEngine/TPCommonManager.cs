@@ -329,7 +329,7 @@ namespace UnityEngine{
 			/// <summary>
 		/// 玩家角色来自网站充值信息
 		/// </summary>
-		public static string s_loginBaseUrl="http://api.game.example/PlaneBusi/plane/";
+		public static string s_loginBaseUrl="https://api.game.example/PlaneBusi/plane/";
 		//网页登录参数
 		public static TPLoginPara s_loginPara=null;
 		//购买飞机
