@@ -62,7 +62,7 @@ public class ThreatBossUI : MonoBehaviour
     {
         // The float is truncated through its string form. For example, -400.7 becomes -400, then
         // 400 / 200 = 2 and the boss id is 3. Each page is 200 wide.
-        int scrollPos = int.Parse(m_springPanel.target.x.ToString().Split('.')[0]);
+        int scrollPos = int.Parse(m_springPanel.target.x.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.')[0]);
         int bossId = (-scrollPos) / 200;
         m_bossId = bossId + 1;
         for (int i = 0; i < m_infoList.Length; i++)

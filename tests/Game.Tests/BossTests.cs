@@ -70,6 +70,29 @@ public class BossTests : GameTest
         Assert.Equal(5, PlayerPrefs.GetInt("BossCount"));
     }
 
+    [Fact]
+    public void ADragLeftBetweenPagesShowsItsBossOnADeviceWithADecimalComma()
+    {
+        Host host = StartGame(Prefs(3));
+        host.Execute("wait 3");
+        host.Execute("tap BossStartBtn");
+        host.Execute("wait 1");
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            GameObject.Find("UI Root/BossUI/Scroll").GetComponent<SpringPanel>().target = new Vector3(-200.5f, 0, 0);
+            host.Execute("wait 0.5");
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+
+        Assert.Equal("BossFight009", GameObject.Find("UI Root/BossUI/BossName").GetComponent<UISprite>().spriteName);
+        Assert.Empty(m_errors);
+    }
+
     /// <summary>The parts, 400, 400 and 600 strong, are cleared in order; then one is hit for 100.</summary>
     [Theory]
     [InlineData("Left", 0, false, 1300, "Show")]
