@@ -79,7 +79,7 @@ public class NetManager  {
 	{
 		string url = loginBaseUrl + planeUpgradeUrl+
 				"?playerId=" + playerId +
-				"&sid=123&c=1&pType=1&planeId=" + planeId;
+				"&sid=" + TPCommonManager.s_sid + "&c=1&pType=1&planeId=" + planeId;
 		Debug.Log(url);
 		WWW www = new WWW(url);
 		yield return www;

@@ -24,6 +24,7 @@ public class RankTests : GameTest
     public override void Dispose()
     {
         m_server.Stop();
+        TPCommonManager.s_sid = string.Empty;
         base.Dispose();
     }
 
@@ -144,6 +145,7 @@ public class RankTests : GameTest
         Upload(host, "7", 900);
         NetManager net = NetManager.OnGetInstances();
         MonoBehaviour runner = TPCommonManager.s_ZenviRioManager;
+        TPCommonManager.s_sid = "5";
 
         runner.StartCoroutine(net.OnLogin(new TPLoginInfo { m_userId = 7, m_sid = "1" }));
         runner.StartCoroutine(net.MyPlaneBuy(103));
@@ -158,6 +160,8 @@ public class RankTests : GameTest
         Assert.Equal(3600, TPCommonManager.s_planeBuy.fire);
         Assert.Equal(0, TPCommonManager.s_planeUpgrade.result);
         Assert.Equal(2000, TPCommonManager.s_planeUpgrade.fire);
+        // The upgrade goes out under the player's session.
+        Assert.Contains(TPCommonManager.s_loginBaseUrl + "fj/upPlane.htm?playerId=7&sid=5&c=1&pType=1&planeId=101", m_log);
         Assert.Empty(m_errors);
     }
 
