@@ -36,8 +36,8 @@ public class TPLadderAward : MonoBehaviour
     {
         // Balances are captured before the request so the reward shown can be the server's new
         // total minus the old one.
-        int goldCount = TPCommonManager.s_loginPara.gold;
-        int diamondCount = TPCommonManager.s_loginPara.diamond;
+        int goldCount = TPCommonManager.s_goldCount;
+        int diamondCount = TPCommonManager.s_diamondCount;
         string url = TPCommonManager.s_loginBaseUrl + m_ladderAwardUrl;
         Debug.Log(url);
         WWWForm wwwfrom = new WWWForm();

@@ -29,8 +29,8 @@ public class TPTopAward : MonoBehaviour
     {
         // The totals are read before the request. The shown reward is the server's new total minus
         // these, so they must be taken before s_goldCount or s_diamondCount is overwritten.
-        int goldCount = TPCommonManager.s_loginPara.gold;
-        int diamondCount = TPCommonManager.s_loginPara.diamond;
+        int goldCount = TPCommonManager.s_goldCount;
+        int diamondCount = TPCommonManager.s_diamondCount;
         string url = TPCommonManager.s_loginBaseUrl + m_rankAwardUrl;
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("playerId", TPCommonManager.s_userName);

@@ -105,6 +105,9 @@ public class RankTests : GameTest
         Upload(host, "Ann", 900);
         TPCommonManager.s_userName = "Ann";
         TPCommonManager.s_loginPara = new TPLoginPara { ladderRank = new TPRankInfo { groupId = 1 } };
+        // The player holds what the server's new account holds: nothing.
+        TPCommonManager.s_goldCount = 0;
+        TPCommonManager.s_diamondCount = 0;
 
         // Nothing in the game opens AWARDUI (see the report): it is opened here as the UI manager does.
         TPCommonManager.s_ZenviRioManager.OnCreateUI(E_UIType.AWARDUI);
@@ -127,8 +130,10 @@ public class RankTests : GameTest
             new GameObject("Name").AddComponent<UISprite>().transform.parent = row.transform;
         }
         host.Execute("wait 0.1");
+        // Only the gold is new since the ladder award: it alone is shown, in the first slot.
         Assert.Equal(1000, (int)TPCommonManager.s_goldCount);
-        Assert.Equal("prop0007", GameObject.Find("Award/Row1/Name").GetComponent<UISprite>().spriteName);
+        Assert.Equal("prop0007", GameObject.Find("Award/Row0/Name").GetComponent<UISprite>().spriteName);
+        Assert.Equal(string.Empty, GameObject.Find("Award/Row1/Name").GetComponent<UISprite>().spriteName);
 
         host.Execute("tap UI Root/LadderAwardUI/OKBtn");
         host.Execute("wait 1");
