@@ -52,6 +52,7 @@ public class TPRankMenu : MonoBehaviour {
 			}
 			else
 			{
+				TPCommonManager.s_rankData.Clear();
 				RefreshOnceLadderRankData(TPCommonManager.s_loginPara.playerRank);
 			}
 			m_groupId = TPCommonManager.s_loginPara.playerRank.groupId + 1000;

@@ -83,6 +83,29 @@ public class RankTests : GameTest
     }
 
     [Fact]
+    public void APlayerPastGroupFiftySeesOnlyTheirOwnRowAfterTheHeroList()
+    {
+        Host host = StartGame(Returning);
+        host.Execute("wait 3");
+        for (int i = 1; i <= 26; i++)
+            Upload(host, "P" + i, 1000 - i);
+        host.Execute("tap RankBtn");
+        host.Execute("wait 0.5");
+        // Past the 5000th score the server ranks the player in the reserve group 51.
+        TPCommonManager.s_loginPara.playerRank = new TPRankInfo { groupId = 51, rank = 3, name = "Ann", planeId = 101, score = 5 };
+        host.Execute("tap HeroTopBtn");
+        host.Execute("wait 0.5");
+        host.Execute("tap MyTopBtn");
+
+        GameObject.Find("UI Root/RankMenu/TopShow").AddComponent<SpringPanel>();
+        host.Execute("wait 0.5");
+
+        Assert.Equal("Ann", GameObject.Find(Row(3, "Name")).GetComponent<UILabel>().text);
+        Assert.Null(GameObject.Find(Row(21, "Name")));
+        Assert.Empty(m_errors);
+    }
+
+    [Fact]
     public void WithTheServerStoppedTheRankScreenShowsTheFailureAndBackStillWorks()
     {
         m_server.Stop();
