@@ -11,7 +11,7 @@ public class NetManager  {
 	public  string baseUrl=string.Empty;
 	public  string rankDataUrl = string.Empty;
 
-	public string loginBaseUrl = "http://plane.example/Plane/";
+	public string loginBaseUrl = "https://plane.example/Plane/";
 
 	public string planeBuyUrl = "fj/buyPlane.htm";
 	public string planeUpgradeUrl = "fj/upPlane.htm";
@@ -79,7 +79,7 @@ public class NetManager  {
 	{
 		string url = loginBaseUrl + planeUpgradeUrl+
 				"?playerId=" + playerId +
-				"&sid=123&c=1&pType=1&planeId=" + planeId;
+				"&sid=" + TPCommonManager.s_sid + "&c=1&pType=1&planeId=" + planeId;
 		Debug.Log(url);
 		WWW www = new WWW(url);
 		yield return www;

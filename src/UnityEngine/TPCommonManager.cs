@@ -329,7 +329,7 @@ namespace UnityEngine{
 			/// <summary>
 		/// 玩家角色来自网站充值信息
 		/// </summary>
-		public static string s_loginBaseUrl="http://api.game.example/PlaneBusi/plane/";
+		public static string s_loginBaseUrl="https://api.game.example/PlaneBusi/plane/";
 		//网页登录参数
 		public static TPLoginPara s_loginPara=null;
 		//购买飞机
@@ -600,11 +600,11 @@ namespace UnityEngine{
 			// The two branches are exclusive: one bonus is set and the other is reset to 1, so
 			// only one of gold or score carries an addition at a time.
 			if(str.Split('|')[0]=="G"){//加金币
-				s_goldAddition=1+(float)float.Parse(str.Split('|')[1]);
+				s_goldAddition=1+(float)float.Parse(str.Split('|')[1], System.Globalization.CultureInfo.InvariantCulture);
 				s_scoreAddition=1;
 			}else if(str.Split('|')[0]=="S"){
 				s_goldAddition=1;
-				s_scoreAddition=1+(float)float.Parse(str.Split('|')[1]);
+				s_scoreAddition=1+(float)float.Parse(str.Split('|')[1], System.Globalization.CultureInfo.InvariantCulture);
 			}
 		}
 		

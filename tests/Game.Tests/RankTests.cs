@@ -24,6 +24,7 @@ public class RankTests : GameTest
     public override void Dispose()
     {
         m_server.Stop();
+        TPCommonManager.s_sid = string.Empty;
         base.Dispose();
     }
 
@@ -82,6 +83,29 @@ public class RankTests : GameTest
     }
 
     [Fact]
+    public void APlayerPastGroupFiftySeesOnlyTheirOwnRowAfterTheHeroList()
+    {
+        Host host = StartGame(Returning);
+        host.Execute("wait 3");
+        for (int i = 1; i <= 26; i++)
+            Upload(host, "P" + i, 1000 - i);
+        host.Execute("tap RankBtn");
+        host.Execute("wait 0.5");
+        // Past the 5000th score the server ranks the player in the reserve group 51.
+        TPCommonManager.s_loginPara.playerRank = new TPRankInfo { groupId = 51, rank = 3, name = "Ann", planeId = 101, score = 5 };
+        host.Execute("tap HeroTopBtn");
+        host.Execute("wait 0.5");
+        host.Execute("tap MyTopBtn");
+
+        GameObject.Find("UI Root/RankMenu/TopShow").AddComponent<SpringPanel>();
+        host.Execute("wait 0.5");
+
+        Assert.Equal("Ann", GameObject.Find(Row(3, "Name")).GetComponent<UILabel>().text);
+        Assert.Null(GameObject.Find(Row(21, "Name")));
+        Assert.Empty(m_errors);
+    }
+
+    [Fact]
     public void WithTheServerStoppedTheRankScreenShowsTheFailureAndBackStillWorks()
     {
         m_server.Stop();
@@ -104,6 +128,9 @@ public class RankTests : GameTest
         Upload(host, "Ann", 900);
         TPCommonManager.s_userName = "Ann";
         TPCommonManager.s_loginPara = new TPLoginPara { ladderRank = new TPRankInfo { groupId = 1 } };
+        // The player holds what the server's new account holds: nothing.
+        TPCommonManager.s_goldCount = 0;
+        TPCommonManager.s_diamondCount = 0;
 
         // Nothing in the game opens AWARDUI (see the report): it is opened here as the UI manager does.
         TPCommonManager.s_ZenviRioManager.OnCreateUI(E_UIType.AWARDUI);
@@ -126,8 +153,10 @@ public class RankTests : GameTest
             new GameObject("Name").AddComponent<UISprite>().transform.parent = row.transform;
         }
         host.Execute("wait 0.1");
+        // Only the gold is new since the ladder award: it alone is shown, in the first slot.
         Assert.Equal(1000, (int)TPCommonManager.s_goldCount);
-        Assert.Equal("prop0007", GameObject.Find("Award/Row1/Name").GetComponent<UISprite>().spriteName);
+        Assert.Equal("prop0007", GameObject.Find("Award/Row0/Name").GetComponent<UISprite>().spriteName);
+        Assert.Equal(string.Empty, GameObject.Find("Award/Row1/Name").GetComponent<UISprite>().spriteName);
 
         host.Execute("tap UI Root/LadderAwardUI/OKBtn");
         host.Execute("wait 1");
@@ -144,6 +173,7 @@ public class RankTests : GameTest
         Upload(host, "7", 900);
         NetManager net = NetManager.OnGetInstances();
         MonoBehaviour runner = TPCommonManager.s_ZenviRioManager;
+        TPCommonManager.s_sid = "5";
 
         runner.StartCoroutine(net.OnLogin(new TPLoginInfo { m_userId = 7, m_sid = "1" }));
         runner.StartCoroutine(net.MyPlaneBuy(103));
@@ -158,6 +188,8 @@ public class RankTests : GameTest
         Assert.Equal(3600, TPCommonManager.s_planeBuy.fire);
         Assert.Equal(0, TPCommonManager.s_planeUpgrade.result);
         Assert.Equal(2000, TPCommonManager.s_planeUpgrade.fire);
+        // The upgrade goes out under the player's session.
+        Assert.Contains(TPCommonManager.s_loginBaseUrl + "fj/upPlane.htm?playerId=7&sid=5&c=1&pType=1&planeId=101", m_log);
         Assert.Empty(m_errors);
     }
 
