@@ -54,7 +54,7 @@ public class NetManager  {
 	{
 		string url = loginBaseUrl + planeBuyUrl +
 						"?playerId=126" + 
-						"&sid=123&c=1&pType=1&planeId=" + planeId;
+						"&sid=" + TPCommonManager.s_sid + "&c=1&pType=1&planeId=" + planeId;
 		
 		WWW www = new WWW(url);
 		yield return www;
@@ -98,7 +98,7 @@ public class NetManager  {
 	{
 		string url =
 			loginBaseUrl + rankDataUrl + "?playerId=" + playerId +
-				"&sid=123&c=1&pType=1&rankstart=" + rankstart + "&rankend=" + rankend;
+				"&sid=" + TPCommonManager.s_sid + "&c=1&pType=1&rankstart=" + rankstart + "&rankend=" + rankend;
 
 		Debug.Log(url);
 		WWW www = new WWW(url);
