@@ -267,9 +267,9 @@ public class TPWeaponMotion : MonoBehaviour
         }
         if (m_attackNumber == m_attackMaxNumber)
         {
+            m_attackNumber = 0;
             if (m_setLoopIntervalTime != 0)
             {
-                m_attackNumber = 0;
                 // The wait is shortened by the time already spent on the burst and on the pre-fire
                 // delay, so that bursts begin m_setLoopIntervalTime apart. For example, a loop of
                 // 3, 4 volleys at 0.2 and a delay of 0.5 gives a wait of 1.9. If

@@ -231,9 +231,15 @@ namespace UnityEngine
 					}
 				}
 			}
-			// An object not found in any pool is destroyed, not parked.
+			// An object not found in any pool is destroyed, not parked; an enemy bullet handed out
+			// past the pool's cap leaves the alive list first.
 			if(!mdestroy)
 			{
+				TPEnemyPlane enemy = obj.GetComponentInChildren<TPEnemyPlane>();
+				if(enemy)
+				{
+					TPCommonManager.s_enemyAliveList.Remove(enemy);
+				}
 				GameObject.Destroy(obj);
 			}
 		}

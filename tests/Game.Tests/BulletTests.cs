@@ -95,4 +95,39 @@ public class BulletTests : GameTest
 
         Assert.Equal(bloodLeft, player.m_blood);
     }
+
+    [Fact]
+    public void AnEnemyBulletPastThePoolsCapLeavesTheAliveListWhenReleased()
+    {
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/Bullet/EnemyBullet");
+        GameObject[] bullets = new GameObject[TPBulletManager.Instance.m_bulletMax + 2];
+        for (int i = 0; i < bullets.Length; i++)
+            bullets[i] = TPBulletManager.Instance.CreatBullet(prefab);
+
+        foreach (GameObject bullet in bullets)
+            TPBulletManager.Instance.DestroyBullet(bullet, 1);
+
+        Assert.Empty(TPCommonManager.s_enemyAliveList);
+    }
+
+    /// <summary>A weapon with no loop fires its three volleys, and again after it is turned off and on.</summary>
+    [Fact]
+    public void AWeaponWithoutALoopFiresOneBurstEachTimeItIsTurnedOn()
+    {
+        GameObject go = new GameObject("Weapon");
+        go.SetActive(false);
+        TPWeaponMotion weapon = go.AddComponent<TPWeaponMotion>();
+        weapon.m_bulletPrefabs = BulletPrefab(false);
+        weapon.m_attackMaxNumber = 3;
+        weapon.m_attackIntervalTime = 0.1f;
+        weapon.m_isActiveInfluence = true;
+
+        go.SetActive(true);
+        EngineLoop.Run(1);
+        go.SetActive(false);
+        go.SetActive(true);
+        EngineLoop.Run(1);
+
+        Assert.Equal(6, TPBulletManager.Instance.m_bulletPool[0].m_list.Count);
+    }
 }
