@@ -21,6 +21,8 @@ public class TPSkillManager : MonoBehaviour
 	public float m_addEnergyTime = 0f;
 	//玩家该技能：在游戏过程中补充能量条消耗的时间以及添加能量的速率
 	private float m_addition = 0f;
+	// The part of a point left over from the last tick, carried into the next one.
+	private float m_energyFraction = 0f;
 	//能量条的长度 [1,2,3]
 	private int m_energyLength = 0;
 	
@@ -143,9 +145,8 @@ public class TPSkillManager : MonoBehaviour
 	//初始化 僚机基本加成
 	private void basicSkillOfWingPlane(BasicSkillOfWingPlane spOfWingPlane, int wingPlaneLv)
 	{
-		// Uses &&, so this returns only when the receptor is not a wingman and the type is not
-		// passive at once.
-		if(skillReceptor != SkillReceptor.WingPlane && skillType != SkillType.Passive)
+		// Only a wingman's passive skill takes the basic bonuses.
+		if(skillReceptor != SkillReceptor.WingPlane || skillType != SkillType.Passive)
 		{
 			return;
 		}
@@ -192,8 +193,7 @@ public class TPSkillManager : MonoBehaviour
 		case BasicSkillOfWingPlane.FireScoreGoldAdd5://加成 分数 金币翻倍
 			TPCommonManager.s_firePowerAddition += 0.05f + basicSkill;
 			TPCommonManager.s_scoreAddition += 0.05f + basicSkill;
-			// Adds 5 plus the level bonus to gold, unlike the 0.05 added to fire and score.
-			TPCommonManager.s_goldAddition += 5 + basicSkill;//这里设置为固定值，不会对玩家属性造成影响
+			TPCommonManager.s_goldAddition += 0.05f + basicSkill;//这里设置为固定值，不会对玩家属性造成影响
 			break;
 		case BasicSkillOfWingPlane.FireScoreGoldAdd10://加成 分数 金币翻4倍
 			TPCommonManager.s_firePowerAddition += 0.1f + basicSkill;
@@ -286,21 +286,23 @@ public class TPSkillManager : MonoBehaviour
 			return;
 		}
 		//这里之所以能补充能量条Player没有移动，其对象是本元件依附的对象
-		TPCommonManager.s_curEnergyCount += m_addition;
+		TPCommonManager.s_curEnergyCount += m_addition + m_energyFraction;
 		//保留整数 如s_curEnergyCount为1.0001554f 则只保留1.0f
-		TPCommonManager.s_curEnergyCount = float.Parse(TPCommonManager.s_curEnergyCount.ToString().Split('.')[0]);
+		float wholeEnergy = float.Parse(TPCommonManager.s_curEnergyCount.ToString().Split('.')[0]);
+		m_energyFraction = TPCommonManager.s_curEnergyCount - wholeEnergy;
+		TPCommonManager.s_curEnergyCount = wholeEnergy;
 		// Energy is capped at three segments of 120.
 		if(TPCommonManager.s_curEnergyCount >= 360.0f)
 		{
 			TPCommonManager.s_curEnergyCount = 360.0f;
 		}
-		// Segment count only changes on exact hits of 120, 240 or 360, which the whole-number
-		// values above make possible; it is not lowered here when energy is spent.
-		if(TPCommonManager.s_curEnergyCount == 120.0f)
+		// Segment count follows the whole 120-point segments filled; below 120 it is left as the
+		// spending set it.
+		if(TPCommonManager.s_curEnergyCount >= 120.0f && TPCommonManager.s_curEnergyCount < 240.0f)
 		{
 			m_energyLength = 1;
 		}
-		else if(TPCommonManager.s_curEnergyCount == 240.0f)
+		else if(TPCommonManager.s_curEnergyCount >= 240.0f && TPCommonManager.s_curEnergyCount < 360.0f)
 		{
 			m_energyLength = 2;
 		}

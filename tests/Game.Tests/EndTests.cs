@@ -19,6 +19,7 @@ public class EndTests : GameTest
         TPCommonManager.s_playType = 0;
         TPCommonManager.s_scoreAddition = 1;
         TPCommonManager.s_goldAddition = 1;
+        TPCommonManager.s_firePowerAddition = 1;
         TPCommonManager.s_angryState = false;
         TPCommonManager.s_curEnergyCount = 0;
         TPCommonManager.s_isParse = false;
@@ -102,20 +103,50 @@ public class EndTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("PlayerBoom"));
     }
 
-    [Fact]
-    public void TheEnergyBarFillsAndTheSkillButtonSpendsASegmentOnTheActiveSkill()
+    /// <summary>The plane's energy refill time gives a step a tick of 1, of 0.5, and of 7, which passes 120 between ticks.</summary>
+    [Theory]
+    [InlineData(12f, 16)]
+    [InlineData(24f, 32)]
+    [InlineData(12f / 7, 2.5)]
+    public void TheEnergyBarFillsAndTheSkillButtonSpendsASegmentOnTheActiveSkill(float refillTime, double wait)
     {
-        Host host = Fight();
-        TPCreateManager.GetInstance.m_enemyList.Clear();
-        host.Execute("wait 16");
-        float energy = TPCommonManager.s_curEnergyCount;
-        Assert.True(energy >= 120);
-        Assert.Equal(energy / 360, GameObject.Find("UI Root/FightUI/Skill").GetComponent<UISprite>().fillAmount, 2);
+        TPSkillManager prefab = ((GameObject)Resources.Load("Prefabs/Plane/PlayerPlane/PlayerPlane101")).GetComponent<TPSkillManager>();
+        prefab.m_addEnergyTime = refillTime;
+        try
+        {
+            Host host = Fight();
+            TPCreateManager.GetInstance.m_enemyList.Clear();
+            TPCommonManager.s_curEnergyCount = 0;
+            host.Execute("wait " + wait);
+            float energy = TPCommonManager.s_curEnergyCount;
+            Assert.InRange(energy, 120, 239);
+            Assert.Equal(energy / 360, GameObject.Find("UI Root/FightUI/Skill").GetComponent<UISprite>().fillAmount, 2);
 
-        host.Execute("tap Skill");
+            host.Execute("tap Skill");
 
-        Assert.True(TPCommonManager.s_curEnergyCount < energy - 100);
-        Assert.True(TPCommonManager.s_angryState);
+            Assert.True(TPCommonManager.s_curEnergyCount < energy - 100);
+            Assert.True(TPCommonManager.s_angryState);
+        }
+        finally
+        {
+            prefab.m_addEnergyTime = 12;
+        }
+    }
+
+    [Fact]
+    public void AWingmansFivePercentBasicSkillAddsFivePercentToGoldAndScore()
+    {
+        GameObject wingman = new GameObject("Wingman");
+        wingman.SetActive(false);
+        TPSkillManager skill = wingman.AddComponent<TPSkillManager>();
+        skill.skillReceptor = SkillReceptor.WingPlane;
+        skill.skillType = SkillType.Passive;
+        skill.basicSWingPlane = BasicSkillOfWingPlane.FireScoreGoldAdd5;
+
+        wingman.SetActive(true);
+
+        Assert.Equal(1.05f, (float)TPCommonManager.s_goldAddition, 4);
+        Assert.Equal(1.05f, (float)TPCommonManager.s_scoreAddition, 4);
     }
 
     [Theory]
