@@ -90,9 +90,9 @@ public class TPRevive : MonoBehaviour {
 	{
 		if(TPCommonManager.s_isPayObject)
 			return;
-		TPCommonManager.s_isPayObject =true;
 		if(TPCommonManager.s_isNewPlayer)//ä¸ä¸ºæ°æå®¶
 			return;
+		TPCommonManager.s_isPayObject =true;
 		if(TPCommonManager.s_myPayChannel == 1)
 		{
             TPCommonManager.s_ZenviRioManager.BKKPayExpend("0006", 1);

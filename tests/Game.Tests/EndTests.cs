@@ -23,6 +23,7 @@ public class EndTests : GameTest
         TPCommonManager.s_angryState = false;
         TPCommonManager.s_curEnergyCount = 0;
         TPCommonManager.s_isParse = false;
+        TPCommonManager.s_isNewPlayer = false;
         base.Dispose();
     }
 
@@ -190,6 +191,18 @@ public class EndTests : GameTest
         Assert.Equal(2000 + TPCommonManager.s_nowgold, PlayerPrefs.GetInt("PlayerGold"));
         Assert.Equal(score.ToString().Length, GameObject.Find("UI Root/GameEndUI/score").transform.childCount);
         Assert.Empty(m_errors);
+    }
+
+    [Fact]
+    public void ANewPlayersPayTapOnTheReviveScreenStartsNoPaymentAndReturnStillCloses()
+    {
+        Host host = Fight();
+        TPCommonManager.s_isNewPlayer = true;
+        Die(host, 1);
+
+        Run(host, "tap pay|tap ret");
+
+        Assert.Contains("[screen closed] NreviveUI", m_printed);
     }
 
     [Theory]
