@@ -880,14 +880,20 @@ public class TPFightingUI : MonoBehaviour {
 	private void OnChangeScores()
 	{
 		TPCommonManager.s_scores = m_scoreForAllGame;
-		m_scoresLabel.text = TPCommonManager.s_scores.ToString();
+		if(m_scoresLabel != null)
+		{
+			m_scoresLabel.text = TPCommonManager.s_scores.ToString();
+		}
 	}
 	
 	//Scores initialization
 	private void OnScoresInit()
 	{
 		m_scoreForAllGame = TPCommonManager.s_scores;
-		m_scoresLabel.text = TPCommonManager.s_scores.ToString();
+		if(m_scoresLabel != null)
+		{
+			m_scoresLabel.text = TPCommonManager.s_scores.ToString();
+		}
 	}
 	
 	//Bonus Calc

@@ -106,6 +106,29 @@ public class FightTests : GameTest
         Assert.Equal("boom0", GameObject.Find("UI Root/FightUI/BottomLeft/boom/boomNum").GetComponent<UISprite>().spriteName);
     }
 
+    [Fact]
+    public void AFightUIWithoutItsScoresLabelStillScoresAPickedUpGold()
+    {
+        Transform scores = ((GameObject)Resources.Load("Prefabs/UI/UIScenes/FightUI")).transform.Find("TopLeft/scores");
+        scores.name = "none";
+        try
+        {
+            Host host = StartFight(null);
+            TPCreateManager.GetInstance.m_enemyList.Clear();
+            GameObject gold = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Item/gold"));
+            gold.transform.position = Player().transform.position;
+
+            host.Execute("wait 1.5");
+
+            Assert.Equal(100, (int)TPCommonManager.s_scores);
+            Assert.Empty(m_errors);
+        }
+        finally
+        {
+            scores.name = "scores";
+        }
+    }
+
     [Theory]
     [InlineData(2, 0f, 1f, false)]
     [InlineData(3, 0f, 1.01f, true)]
