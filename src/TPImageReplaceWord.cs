@@ -95,7 +95,7 @@ public class TPImageReplaceWord
                     // to "9" and not carry the type prefix.
                     if(m_strNums[i].ToString() == m_scoreObj.name )
                     {
-                        GetImgPosition(m_scoreObj, i, m_strNums.Length, m_type, m_dir, m_scale,tempSizeVec3.x,false);
+                        GetImgPosition(m_scoreObj, i, m_strNums.Length, m_type, m_dir, m_scale,m_type == 3 ? 53f : tempSizeVec3.x,false);
                     }else
                     {
                         m_scoreObj.transform.localPosition = new Vector3(10000f,0f,100f);
@@ -120,7 +120,7 @@ public class TPImageReplaceWord
                 // 51 by 69.
                 m_scoreObj.transform.localScale = tempSizeVec3 * m_scale;
 
-                GetImgPosition(m_scoreObj, i, m_strNums.Length, m_type, m_dir, m_scale,tempSizeVec3.x,false);
+                GetImgPosition(m_scoreObj, i, m_strNums.Length, m_type, m_dir, m_scale,m_type == 3 ? 53f : tempSizeVec3.x,false);
             }
         }
     }

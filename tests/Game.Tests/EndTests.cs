@@ -223,6 +223,17 @@ public class EndTests : GameTest
         Assert.Equal(taken, m_log.Contains("url is :http://127.0.0.1:1/upload.htm"));
     }
 
+    [Fact]
+    public void TheLargeWhiteDigitsPlaceTheirWideGlyphOneDigitWidthOnFromTheLast()
+    {
+        GameObject parent = new GameObject("score");
+
+        TPImageReplaceWord.ShowScore("12m", parent, 3, 1, 1f);
+
+        Assert.Equal(new[] { 0f, 53f, 106f }, System.Array.ConvertAll(new[] { "bbw1", "bbw2", "bbwm" }, n => parent.transform.Find(n).localPosition.x));
+        Assert.Equal(195f, parent.transform.Find("bbwm").localScale.x);
+    }
+
     [Theory]
     [InlineData(2000, 30, 1.05f, 1, 1f, 0, 2160, 5, 2005)]
     [InlineData(250, 0, 1f, 3, 1f, 0, 250, 121, 2121)]
