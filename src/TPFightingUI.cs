@@ -1109,15 +1109,15 @@ public class TPFightingUI : MonoBehaviour {
 		TPCommonManager.s_ZenviRioManager.OnCreateUI(E_UIType.PARSEUI);
 	}
 	
-	void OnApplicationPause()
+	void OnApplicationPause(bool pauseStatus)
 	{
 		if(TPCommonManager.s_isEnd)
 		{
 			return;
 		}
-		// On Android this only fires if the Home key reads as pressed this frame; on iPhone any
-		// pause opens the pause menu during a fight.
-		if(((Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Home)) || Application.platform == RuntimePlatform.IPhonePlayer))
+		// On Android and iPhone the application going to the background opens the pause menu
+		// during a fight; coming back leaves it open.
+		if(pauseStatus && (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer))
 		{
 			if(TPUIManager.m_nowUIType == E_UIType.FIGHTUI && !TPCommonManager.s_isNewPlayer)
 			{
@@ -1245,13 +1245,10 @@ public class TPFightingUI : MonoBehaviour {
 	//Calc gold
 	private int OnCalcGold()
 	{
-		// Both operands are ints, so the quotient is truncated before it becomes a float: 250 base
-		// score at a rate of 100 gives 2, not 2.5.
-		float value = TPCommonManager.s_scoresBase/(int)TPCommonManager.s_scoresToGoldLV;
+		// The quotient is taken as a float: 250 base score at a rate of 100 gives 2.5.
+		float value = TPCommonManager.s_scoresBase/(float)(int)TPCommonManager.s_scoresToGoldLV;
 		
-		// Rounds up whenever the float's string form contains a decimal point; the division itself
-		// is integer division, so value is always whole and this branch is reached only if
-		// ToString prints a point, e.g. for very large values in exponent form.
+		// Rounds up whenever the float's string form contains a decimal point, so 2.5 gives 3.
 		if(value.ToString().IndexOf(".") != -1)
 		{
 			return (int)value+1;

@@ -175,6 +175,7 @@ public class TPWeaponManager : MonoBehaviour
             // example, 5 gives 6 seconds, with the end animation at 5 seconds.
             intensifyTime = TPCommonManager.s_intensifyTime + 1;
             m_weaponNowLevel = m_maxLevel;
+            bool renewed = m_isWeaponOutbreak;
             //武器激变
             WeaponsOutbreak();
 
@@ -183,7 +184,7 @@ public class TPWeaponManager : MonoBehaviour
             {
                 // When already overcharged, the renewed timer is one second shorter. The old
                 // timers are cancelled so that only the newest pair fires.
-                if (m_isWeaponOutbreak)
+                if (renewed)
                 {
                     intensifyTime--;
                 }

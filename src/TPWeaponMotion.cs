@@ -245,16 +245,12 @@ public class TPWeaponMotion : MonoBehaviour
                     }
                     else if (m_manyBulletType == E_BulltType.Sector)
                     {
+                        // Fan bullets start at +range/2 and step by m_bulletAngle. For
+                        // example, a 60° range with 3 bullets gives +30, 0 and -30.
                         if (m_rotationParent != null)
-                        {
-                            // Fan bullets start at +range/2 and step by m_bulletAngle. For
-                            // example, a 60° range with 3 bullets gives +30, 0 and -30. A fan is
-                            // rotated only when m_rotationParent is set.
-                            if (m_rotationParent != null)
-                                bullet.transform.Rotate(new Vector3(0.0f, 0.0f, m_setAngle + this.transform.localEulerAngles.z + m_rotationParent.localEulerAngles.z + (m_setRange / 2.0f) - m_bulletAngle * i+ offsetAngle));
-                            else
-                                bullet.transform.Rotate(new Vector3(0.0f, 0.0f, m_setAngle + this.transform.localEulerAngles.z +( m_setRange / 2.0f) - m_bulletAngle * i+ offsetAngle));
-                        }
+                            bullet.transform.Rotate(new Vector3(0.0f, 0.0f, m_setAngle + this.transform.localEulerAngles.z + m_rotationParent.localEulerAngles.z + (m_setRange / 2.0f) - m_bulletAngle * i+ offsetAngle));
+                        else
+                            bullet.transform.Rotate(new Vector3(0.0f, 0.0f, m_setAngle + this.transform.localEulerAngles.z +( m_setRange / 2.0f) - m_bulletAngle * i+ offsetAngle));
                     }
                 }
             }

@@ -236,7 +236,7 @@ public class EndTests : GameTest
 
     [Theory]
     [InlineData(2000, 30, 1.05f, 1, 1f, 0, 2160, 5, 2005)]
-    [InlineData(250, 0, 1f, 3, 1f, 0, 250, 121, 2121)]
+    [InlineData(250, 0, 1f, 3, 1f, 0, 250, 122, 2122)]
     [InlineData(2000, 0, 1.05f, 1, 1.5f, 0, 2100, 7, 2007)]
     [InlineData(2000, 30, 1.05f, 1, 1f, 1, 2000, 5, 2000)]
     public void TheGameOverScoreAndGoldFollowTheBonusesAndLevel(int scores, int bonus, float scoreAddition, int level, float goldAddition, int playType, int finalScore, int gold, int playerGold)
