@@ -245,16 +245,12 @@ public class TPWeaponMotion : MonoBehaviour
                     }
                     else if (m_manyBulletType == E_BulltType.Sector)
                     {
+                        // Fan bullets start at +range/2 and step by m_bulletAngle. For
+                        // example, a 60° range with 3 bullets gives +30, 0 and -30.
                         if (m_rotationParent != null)
-                        {
-                            // Fan bullets start at +range/2 and step by m_bulletAngle. For
-                            // example, a 60° range with 3 bullets gives +30, 0 and -30. A fan is
-                            // rotated only when m_rotationParent is set.
-                            if (m_rotationParent != null)
-                                bullet.transform.Rotate(new Vector3(0.0f, 0.0f, m_setAngle + this.transform.localEulerAngles.z + m_rotationParent.localEulerAngles.z + (m_setRange / 2.0f) - m_bulletAngle * i+ offsetAngle));
-                            else
-                                bullet.transform.Rotate(new Vector3(0.0f, 0.0f, m_setAngle + this.transform.localEulerAngles.z +( m_setRange / 2.0f) - m_bulletAngle * i+ offsetAngle));
-                        }
+                            bullet.transform.Rotate(new Vector3(0.0f, 0.0f, m_setAngle + this.transform.localEulerAngles.z + m_rotationParent.localEulerAngles.z + (m_setRange / 2.0f) - m_bulletAngle * i+ offsetAngle));
+                        else
+                            bullet.transform.Rotate(new Vector3(0.0f, 0.0f, m_setAngle + this.transform.localEulerAngles.z +( m_setRange / 2.0f) - m_bulletAngle * i+ offsetAngle));
                     }
                 }
             }
@@ -267,9 +263,9 @@ public class TPWeaponMotion : MonoBehaviour
         }
         if (m_attackNumber == m_attackMaxNumber)
         {
+            m_attackNumber = 0;
             if (m_setLoopIntervalTime != 0)
             {
-                m_attackNumber = 0;
                 // The wait is shortened by the time already spent on the burst and on the pre-fire
                 // delay, so that bursts begin m_setLoopIntervalTime apart. For example, a loop of
                 // 3, 4 volleys at 0.2 and a delay of 0.5 gives a wait of 1.9. If

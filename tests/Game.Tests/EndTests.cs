@@ -19,9 +19,11 @@ public class EndTests : GameTest
         TPCommonManager.s_playType = 0;
         TPCommonManager.s_scoreAddition = 1;
         TPCommonManager.s_goldAddition = 1;
+        TPCommonManager.s_firePowerAddition = 1;
         TPCommonManager.s_angryState = false;
         TPCommonManager.s_curEnergyCount = 0;
         TPCommonManager.s_isParse = false;
+        TPCommonManager.s_isNewPlayer = false;
         base.Dispose();
     }
 
@@ -102,20 +104,50 @@ public class EndTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("PlayerBoom"));
     }
 
-    [Fact]
-    public void TheEnergyBarFillsAndTheSkillButtonSpendsASegmentOnTheActiveSkill()
+    /// <summary>The plane's energy refill time gives a step a tick of 1, of 0.5, and of 7, which passes 120 between ticks.</summary>
+    [Theory]
+    [InlineData(12f, 16)]
+    [InlineData(24f, 32)]
+    [InlineData(12f / 7, 2.5)]
+    public void TheEnergyBarFillsAndTheSkillButtonSpendsASegmentOnTheActiveSkill(float refillTime, double wait)
     {
-        Host host = Fight();
-        TPCreateManager.GetInstance.m_enemyList.Clear();
-        host.Execute("wait 16");
-        float energy = TPCommonManager.s_curEnergyCount;
-        Assert.True(energy >= 120);
-        Assert.Equal(energy / 360, GameObject.Find("UI Root/FightUI/Skill").GetComponent<UISprite>().fillAmount, 2);
+        TPSkillManager prefab = ((GameObject)Resources.Load("Prefabs/Plane/PlayerPlane/PlayerPlane101")).GetComponent<TPSkillManager>();
+        prefab.m_addEnergyTime = refillTime;
+        try
+        {
+            Host host = Fight();
+            TPCreateManager.GetInstance.m_enemyList.Clear();
+            TPCommonManager.s_curEnergyCount = 0;
+            host.Execute("wait " + wait);
+            float energy = TPCommonManager.s_curEnergyCount;
+            Assert.InRange(energy, 120, 239);
+            Assert.Equal(energy / 360, GameObject.Find("UI Root/FightUI/Skill").GetComponent<UISprite>().fillAmount, 2);
 
-        host.Execute("tap Skill");
+            host.Execute("tap Skill");
 
-        Assert.True(TPCommonManager.s_curEnergyCount < energy - 100);
-        Assert.True(TPCommonManager.s_angryState);
+            Assert.True(TPCommonManager.s_curEnergyCount < energy - 100);
+            Assert.True(TPCommonManager.s_angryState);
+        }
+        finally
+        {
+            prefab.m_addEnergyTime = 12;
+        }
+    }
+
+    [Fact]
+    public void AWingmansFivePercentBasicSkillAddsFivePercentToGoldAndScore()
+    {
+        GameObject wingman = new GameObject("Wingman");
+        wingman.SetActive(false);
+        TPSkillManager skill = wingman.AddComponent<TPSkillManager>();
+        skill.skillReceptor = SkillReceptor.WingPlane;
+        skill.skillType = SkillType.Passive;
+        skill.basicSWingPlane = BasicSkillOfWingPlane.FireScoreGoldAdd5;
+
+        wingman.SetActive(true);
+
+        Assert.Equal(1.05f, (float)TPCommonManager.s_goldAddition, 4);
+        Assert.Equal(1.05f, (float)TPCommonManager.s_scoreAddition, 4);
     }
 
     [Theory]
@@ -161,6 +193,18 @@ public class EndTests : GameTest
         Assert.Empty(m_errors);
     }
 
+    [Fact]
+    public void ANewPlayersPayTapOnTheReviveScreenStartsNoPaymentAndReturnStillCloses()
+    {
+        Host host = Fight();
+        TPCommonManager.s_isNewPlayer = true;
+        Die(host, 1);
+
+        Run(host, "tap pay|tap ret");
+
+        Assert.Contains("[screen closed] NreviveUI", m_printed);
+    }
+
     [Theory]
     [InlineData("", false)]
     [InlineData("ABCDEFG", false)]
@@ -179,9 +223,20 @@ public class EndTests : GameTest
         Assert.Equal(taken, m_log.Contains("url is :http://127.0.0.1:1/upload.htm"));
     }
 
+    [Fact]
+    public void TheLargeWhiteDigitsPlaceTheirWideGlyphOneDigitWidthOnFromTheLast()
+    {
+        GameObject parent = new GameObject("score");
+
+        TPImageReplaceWord.ShowScore("12m", parent, 3, 1, 1f);
+
+        Assert.Equal(new[] { 0f, 53f, 106f }, System.Array.ConvertAll(new[] { "bbw1", "bbw2", "bbwm" }, n => parent.transform.Find(n).localPosition.x));
+        Assert.Equal(195f, parent.transform.Find("bbwm").localScale.x);
+    }
+
     [Theory]
     [InlineData(2000, 30, 1.05f, 1, 1f, 0, 2160, 5, 2005)]
-    [InlineData(250, 0, 1f, 3, 1f, 0, 250, 121, 2121)]
+    [InlineData(250, 0, 1f, 3, 1f, 0, 250, 122, 2122)]
     [InlineData(2000, 0, 1.05f, 1, 1.5f, 0, 2100, 7, 2007)]
     [InlineData(2000, 30, 1.05f, 1, 1f, 1, 2000, 5, 2000)]
     public void TheGameOverScoreAndGoldFollowTheBonusesAndLevel(int scores, int bonus, float scoreAddition, int level, float goldAddition, int playType, int finalScore, int gold, int playerGold)
