@@ -80,6 +80,8 @@ public class TPImageReplaceWord
             {
                 tempSizeVec3 = new Vector3(31f, 37f, 0f);
             }
+            // Positions step by the glyph width, which for type 3 is the digit width even for "m".
+            float stepWidth = m_type == 3 ? 53f : tempSizeVec3.x;
 
             // Reuse path: in each "createN" node the child whose name equals the character is
             // placed and every other child is parked at x = 10000, off screen.
@@ -95,7 +97,7 @@ public class TPImageReplaceWord
                     // to "9" and not carry the type prefix.
                     if(m_strNums[i].ToString() == m_scoreObj.name )
                     {
-                        GetImgPosition(m_scoreObj, i, m_strNums.Length, m_type, m_dir, m_scale,m_type == 3 ? 53f : tempSizeVec3.x,false);
+                        GetImgPosition(m_scoreObj, i, m_strNums.Length, m_type, m_dir, m_scale,stepWidth,false);
                     }else
                     {
                         m_scoreObj.transform.localPosition = new Vector3(10000f,0f,100f);
@@ -120,7 +122,7 @@ public class TPImageReplaceWord
                 // 51 by 69.
                 m_scoreObj.transform.localScale = tempSizeVec3 * m_scale;
 
-                GetImgPosition(m_scoreObj, i, m_strNums.Length, m_type, m_dir, m_scale,m_type == 3 ? 53f : tempSizeVec3.x,false);
+                GetImgPosition(m_scoreObj, i, m_strNums.Length, m_type, m_dir, m_scale,stepWidth,false);
             }
         }
     }

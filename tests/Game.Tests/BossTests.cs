@@ -77,17 +77,11 @@ public class BossTests : GameTest
         host.Execute("wait 3");
         host.Execute("tap BossStartBtn");
         host.Execute("wait 1");
-        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-        try
+        OnADecimalCommaDevice(() =>
         {
             GameObject.Find("UI Root/BossUI/Scroll").GetComponent<SpringPanel>().target = new Vector3(-200.5f, 0, 0);
             host.Execute("wait 0.5");
-        }
-        finally
-        {
-            System.Globalization.CultureInfo.CurrentCulture = culture;
-        }
+        });
 
         Assert.Equal("BossFight009", GameObject.Find("UI Root/BossUI/BossName").GetComponent<UISprite>().spriteName);
         Assert.Empty(m_errors);

@@ -28,17 +28,14 @@ public class DataTests : GameTest
     [Fact]
     public void TheServersGoldBonusReadsTheSameOnADeviceWithADecimalComma()
     {
-        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         try
         {
-            TPCommonManager.GetAddition("G|0.5");
+            OnADecimalCommaDevice(() => TPCommonManager.GetAddition("G|0.5"));
             Assert.Equal(1.5f, (float)TPCommonManager.s_goldAddition);
             Assert.Equal(1f, (float)TPCommonManager.s_scoreAddition);
         }
         finally
         {
-            System.Globalization.CultureInfo.CurrentCulture = culture;
             TPCommonManager.s_goldAddition = 1;
         }
     }

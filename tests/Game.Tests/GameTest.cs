@@ -52,6 +52,21 @@ public abstract class GameTest : IDisposable
         return host;
     }
 
+    /// <summary>Runs the action on a device whose locale writes decimals with a comma.</summary>
+    protected static void OnADecimalCommaDevice(Action action)
+    {
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            action();
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
+
     private void OnLog(string condition, string stackTrace, LogType type)
     {
         m_log.Add(condition);
