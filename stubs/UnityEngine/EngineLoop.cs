@@ -193,11 +193,6 @@ namespace UnityEngine
             s_invokes.RemoveAll(e => ReferenceEquals(e.target, target) && (method == null || e.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return s_invokes.Exists(e => ReferenceEquals(e.target, target) && e.method == method);
-        }
-
         /// <summary>Runs a coroutine to its next yield and notes what it waits for.</summary>
         internal static void Step(Coroutine c)
         {

@@ -32,7 +32,6 @@ namespace UnityEngine
         /// <summary>Seconds a frame waits for a request before it fails.</summary>
         public static float timeout = 10f;
 
-        public string url { get; private set; }
         public string text { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
@@ -43,7 +42,6 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             m_task = Send(url, form);
             s_pending.Add(this);
         }
