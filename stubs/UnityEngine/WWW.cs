@@ -36,7 +36,7 @@ namespace UnityEngine
         public string error { get; private set; }
         public bool isDone { get; private set; }
 
-        public WWW(string url) : this(url, (WWWForm)null)
+        public WWW(string url) : this(url, null)
         {
         }
 
