@@ -41,7 +41,6 @@ namespace UnityEngine
         /// <summary>Host: the finger touches, or moves to, this screen point.</summary>
         public static void Touch(float x, float y)
         {
-            Vector2 at = new Vector2(x, y);
             if (s_touching && s_touch.phase != TouchPhase.Ended)
             {
                 s_touch.phase = TouchPhase.Moved;
@@ -50,7 +49,7 @@ namespace UnityEngine
             {
                 s_touch.phase = TouchPhase.Began;
             }
-            s_touch.position = at;
+            s_touch.position = new Vector2(x, y);
             s_touching = true;
         }
 
