@@ -32,18 +32,16 @@ namespace UnityEngine
         /// <summary>Seconds a frame waits for a request before it fails.</summary>
         public static float timeout = 10f;
 
-        public string url { get; private set; }
         public string text { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
 
-        public WWW(string url) : this(url, (WWWForm)null)
+        public WWW(string url) : this(url, null)
         {
         }
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             m_task = Send(url, form);
             s_pending.Add(this);
         }
