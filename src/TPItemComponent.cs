@@ -198,7 +198,7 @@ public class TPItemComponent : MonoBehaviour {
     private void OnBuy(GameObject go)
     {
         // Only the centred card may act. A click on a card beside it is ignored.
-        if (TPCommonManager.s_wingmanID != (int)m_info.wingmanID)
+        if (TPCommonManager.s_wingmanID != m_info.wingmanID)
             return;
         if (null != TPCommonManager.s_audioManager)
         {
@@ -224,7 +224,7 @@ public class TPItemComponent : MonoBehaviour {
         PlayerPrefs.SetInt("PlayerGold", TPCommonManager.s_goldCount);
         string itemid = "Wingman" + info.wingmanID;
         DCCoin.lost("雇佣僚机", "金币", info.goldbuy, TPCommonManager.s_goldCount);
-        Umeng.GA.Buy(itemid, 1, (double)info.goldbuy);
+        Umeng.GA.Buy(itemid, 1, info.goldbuy);
         info.isOwn = 1;
         XMLManager.GetInstances().WriteWingmanFile(m_info.wingmanID);
         XMLManager.GetInstances().WriteDebrisFile();
@@ -269,7 +269,7 @@ public class TPItemComponent : MonoBehaviour {
     /// <param name="go"></param>
     private void OnUpgrade(GameObject go)
     {
-        if (TPCommonManager.s_wingmanID != (int)m_info.wingmanID)
+        if (TPCommonManager.s_wingmanID != m_info.wingmanID)
             return;
         if (null != TPCommonManager.s_audioManager)
         {
@@ -315,15 +315,15 @@ public class TPItemComponent : MonoBehaviour {
         // appear.
         TPCommonManager.s_wingmanInfo[(int)TPCommonManager.s_wingmanID].seriaID ++;
         DCCoin.lost("升级僚机", "金币", info.goldNext, TPCommonManager.s_goldCount);
-        Umeng.GA.Buy("WmUp", 1,(double)info.goldNext);
+        Umeng.GA.Buy("WmUp", 1,info.goldNext);
         XMLManager.GetInstances().WriteWingmanFile((int)TPCommonManager.s_wingmanID);
         info = TPCommonManager.s_wingmanInfo[(int)TPCommonManager.s_wingmanID];
         OnShowInfo(info);
         int wingmanid = PlayerPrefs.GetInt("FightPet", 0);
         if (wingmanid == info.wingmanID)
         {
-            TPCommonManager.s_fireAddOfPet = (ObscuredInt)(int)(info.fireAdd * 100);
-            TPCommonManager.s_fireAdditionOfPet = (ObscuredFloat)(info.fireAdd / 1000);
+            TPCommonManager.s_fireAddOfPet = (int)(info.fireAdd * 100);
+            TPCommonManager.s_fireAdditionOfPet = info.fireAdd / 1000;
         }
 	}
 	/// <param name="type">Type.</param>
@@ -376,7 +376,7 @@ public class TPItemComponent : MonoBehaviour {
 			if(systemWingManID == wingmanID)
 				return;
 			PlayerPrefs.SetInt ("FightPet", wingmanID);
-			TPCommonManager.s_wingmanIDForFight = (ObscuredInt)wingmanID;
+			TPCommonManager.s_wingmanIDForFight = wingmanID;
 			//将之前的return 掉
 			foreach (KeyValuePair<int, TPWingman> temp in TPCommonManager.s_wingmanInfo)
 			{
@@ -394,8 +394,8 @@ public class TPItemComponent : MonoBehaviour {
 				TPCommonManager.s_wingmanInfo.Remove(wingmanID);
 				wingman.isFight = 1;
 				PlayerPrefs.SetInt ("FightPet", wingmanID);
-				TPCommonManager.s_fireAddOfPet = (ObscuredInt)(int)(wingman.fireAdd * 100);
-				TPCommonManager.s_fireAdditionOfPet = (ObscuredFloat)(wingman.fireAdd / 1000);
+				TPCommonManager.s_fireAddOfPet = (int)(wingman.fireAdd * 100);
+				TPCommonManager.s_fireAdditionOfPet = wingman.fireAdd / 1000;
 				TPCommonManager.s_wingmanInfo.Add(wingman.wingmanID, wingman);
 				OnShowInfo(wingman);
 			}
