@@ -21,7 +21,7 @@ public class TPItemComponent : MonoBehaviour {
     private Transform m_desInfo;
     private UILabel m_fireData,m_goldData,m_goldDataBuy;
     private GameObject m_screen;
-    private Vector3 m_screenPos = new Vector3(0f, 0f, -100f), m_screenUnactivePos = new Vector3((1000f * 100f), 0, 0);
+    private Vector3 m_screenPos = new Vector3(0f, 0f, -100f), m_screenUnactivePos = new Vector3(100000f, 0, 0);
 	void Start () {
         // Cards are given m_info right after AddComponent, so this only returns for a card placed
         // without that step.
@@ -77,8 +77,7 @@ public class TPItemComponent : MonoBehaviour {
         m_petSprite1.spriteName = "pet" + info.wingmanID;
         m_petSprite2.spriteName = "pet" + info.wingmanID; 
         // Level maps onto the slider as level / 10, so level 10 fills it and level 4 gives 0.4.
-        float num = info.level / 10.0f;
-        m_slider.sliderValue = num;
+        m_slider.sliderValue = info.level / 10.0f;
         m_fireData.text = info.fireNum + string.Empty;
         
         OnBtnManger();
