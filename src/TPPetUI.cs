@@ -240,7 +240,7 @@ public class TPPetUI : MonoBehaviour
     {
         m_nowItem = m_scroll.GetChild(m_itempos).gameObject;
         // Card names are wingman IDs, set in OnCreateItem, so int.Parse depends on that naming.
-        TPCommonManager.s_wingmanID = (ObscuredInt)int.Parse(m_nowItem.name);
+        TPCommonManager.s_wingmanID = int.Parse(m_nowItem.name);
         m_nameSprite.spriteName = "petname" + TPCommonManager.s_wingmanID;
         m_left.SetActive(true);
         m_right.SetActive(true);
@@ -291,7 +291,7 @@ public class TPPetUI : MonoBehaviour
         }
         // An empty grid throws here, because GetChild(0) has nothing to return.
         m_nowItem = m_scroll.GetChild(m_itempos).gameObject;
-        TPCommonManager.s_wingmanID = (ObscuredInt)int.Parse(m_nowItem.name);
+        TPCommonManager.s_wingmanID = int.Parse(m_nowItem.name);
         // Scrolls by whole card widths. Card index 2 moves the panel by -1100.
         int _des = m_des * m_itempos;
         OnMovePanel(-_des);
