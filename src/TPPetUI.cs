@@ -15,8 +15,8 @@ public class TPPetUI : MonoBehaviour
     private GameObject m_return, m_name, m_left, m_right;
     private int m_itempos = 0;
     /// <summary>
-    /// Spacing of one card in the scroll. It must match the grid cell width and the ±550 steps in
-    /// OnLeft and OnRight.
+    /// Spacing of one card in the scroll. It must match the grid cell width; OnLeft and OnRight
+    /// step by it.
     /// </summary>
     private int m_des = 550;
     private Transform m_max, m_up, m_down;
@@ -158,7 +158,7 @@ public class TPPetUI : MonoBehaviour
         m_itempos++;
         if (m_itempos >= m_scroll.childCount)
             return;
-        OnMovePanel(-550f);
+        OnMovePanel(-m_des);
         OnUIInfo();
 
     }
@@ -177,7 +177,7 @@ public class TPPetUI : MonoBehaviour
         // The same happens here: at the first card the index drops to -1 before returning.
         if (m_itempos < 0)
             return;
-        OnMovePanel(550f);
+        OnMovePanel(m_des);
         OnUIInfo();
     }
     /// <summary>
