@@ -293,8 +293,7 @@ public class TPPetUI : MonoBehaviour
         m_nowItem = m_scroll.GetChild(m_itempos).gameObject;
         TPCommonManager.s_wingmanID = int.Parse(m_nowItem.name);
         // Scrolls by whole card widths. Card index 2 moves the panel by -1100.
-        int _des = m_des * m_itempos;
-        OnMovePanel(-_des);
+        OnMovePanel(-(m_des * m_itempos));
     }
 
 
