@@ -25,7 +25,7 @@ public class TPLoadUI : MonoBehaviour
         // A new player is always sent to level 13, whatever s_level holds.
         if (TPCommonManager.s_isNewPlayer)
         {
-            TPCommonManager.s_level = (int)13;
+            TPCommonManager.s_level = 13;
             StartCoroutine(loadScene());
         }
 
@@ -74,11 +74,11 @@ public class TPLoadUI : MonoBehaviour
             temp = m_scrolls[i];
             if (i <= m_countForScroll)
             {
-                value = (float)(i - m_countForScroll) / 10f;
+                value = (i - m_countForScroll) / 10f;
             }
             else
             {
-                value = (float)(i - m_countForScroll - 8) / 10f;
+                value = (i - m_countForScroll - 8) / 10f;
             }
             // At counter 2, sprite 0 gets 1 - 0.2 = 0.8 times the base colour and sprite 3 gets 1
             // - 0.7 = 0.3 times.
