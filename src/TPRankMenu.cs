@@ -356,8 +356,7 @@ public class TPRankMenu : MonoBehaviour {
 				go.Find ("Me").gameObject.SetActive(true);
 			}
 		}
-		string playerName = info.name;
-		go.FindChild("Name").GetComponent<UILabel>().text = playerName;
+		go.FindChild("Name").GetComponent<UILabel>().text = info.name;
 		TPImageReplaceWord.ShowScore(string.Empty + info.score,go.FindChild("Score").gameObject ,4,2,1f);
 	}
 
