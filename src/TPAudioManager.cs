@@ -4,7 +4,7 @@ public class TPAudioManager : MonoBehaviour {
     private AudioSource[] m_audios = null;
     private AudioSource m_bgSourceMusic ;
     private AudioClip m_bulletHit;
-    private AudioClip m_bgMusicFive;
+    private AudioClip m_bgMusic;
     private AudioClip m_smallEnemyExplode;
     private AudioClip m_middleEnemyExplode;
     private AudioClip m_bigEnemyExplode;
@@ -69,7 +69,7 @@ public class TPAudioManager : MonoBehaviour {
     /// </summary>
     public void PlayBackgroudMusic()
     {
-        m_bgMusicFive = (AudioClip)Resources.Load("Audio/Bg/" + TPCommonManager.s_bgMusicPath, typeof(AudioClip));
+        m_bgMusic = (AudioClip)Resources.Load("Audio/Bg/" + TPCommonManager.s_bgMusicPath, typeof(AudioClip));
 
         if (m_audios == null)
         {
@@ -89,7 +89,7 @@ public class TPAudioManager : MonoBehaviour {
             m_bgSourceMusic.loop = true;
             // Same clip already set: only resume if stopped, so repeated calls do not restart the
             // track from the beginning.
-            if (m_bgSourceMusic.clip == m_bgMusicFive)
+            if (m_bgSourceMusic.clip == m_bgMusic)
             {
                 if (!m_bgSourceMusic.isPlaying)
                 {
@@ -104,7 +104,7 @@ public class TPAudioManager : MonoBehaviour {
             {
                 // A different clip is stopped, swapped and restarted with loop kept on.
                 m_bgSourceMusic.Stop();
-                m_bgSourceMusic.clip = m_bgMusicFive;
+                m_bgSourceMusic.clip = m_bgMusic;
 
                 m_bgSourceMusic.Play();
 
