@@ -15,8 +15,8 @@ public class TPPetUI : MonoBehaviour
     private GameObject m_return, m_name, m_left, m_right;
     private int m_itempos = 0;
     /// <summary>
-    /// Spacing of one card in the scroll. It must match the grid cell width and the ±550 steps in
-    /// OnLeft and OnRight.
+    /// Spacing of one card in the scroll. It must match the grid cell width; OnLeft and OnRight
+    /// step by it.
     /// </summary>
     private int m_des = 550;
     private Transform m_max, m_up, m_down;
@@ -158,7 +158,7 @@ public class TPPetUI : MonoBehaviour
         m_itempos++;
         if (m_itempos >= m_scroll.childCount)
             return;
-        OnMovePanel(-550f);
+        OnMovePanel(-m_des);
         OnUIInfo();
 
     }
@@ -177,7 +177,7 @@ public class TPPetUI : MonoBehaviour
         // The same happens here: at the first card the index drops to -1 before returning.
         if (m_itempos < 0)
             return;
-        OnMovePanel(550f);
+        OnMovePanel(m_des);
         OnUIInfo();
     }
     /// <summary>
@@ -240,7 +240,7 @@ public class TPPetUI : MonoBehaviour
     {
         m_nowItem = m_scroll.GetChild(m_itempos).gameObject;
         // Card names are wingman IDs, set in OnCreateItem, so int.Parse depends on that naming.
-        TPCommonManager.s_wingmanID = (ObscuredInt)int.Parse(m_nowItem.name);
+        TPCommonManager.s_wingmanID = int.Parse(m_nowItem.name);
         m_nameSprite.spriteName = "petname" + TPCommonManager.s_wingmanID;
         m_left.SetActive(true);
         m_right.SetActive(true);
@@ -291,10 +291,9 @@ public class TPPetUI : MonoBehaviour
         }
         // An empty grid throws here, because GetChild(0) has nothing to return.
         m_nowItem = m_scroll.GetChild(m_itempos).gameObject;
-        TPCommonManager.s_wingmanID = (ObscuredInt)int.Parse(m_nowItem.name);
+        TPCommonManager.s_wingmanID = int.Parse(m_nowItem.name);
         // Scrolls by whole card widths. Card index 2 moves the panel by -1100.
-        int _des = m_des * m_itempos;
-        OnMovePanel(-_des);
+        OnMovePanel(-(m_des * m_itempos));
     }
 
 
