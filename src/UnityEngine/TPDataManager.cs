@@ -373,16 +373,15 @@ namespace UnityEngine
 		public int bombHit;                     // 炸弹增加的炮拓展度
 		public float time;                      // BOSS时间增加的时间设定
 		/// <summary>
-		/// The parameter order is cost, fire, score, bombHit, time. The names ga and bm do not
-		/// match the fields they fill.
+		/// The parameter order is cost, fire, score, bombHit, time.
 		/// </summary>
-		public TPPlaneDataInfo(string nm,int fa,string sa,int ga,float bm)
+		public TPPlaneDataInfo(string nextMoney,int fireAdd,string scoreAdd,int bombHit,float time)
 		{
-			this.nextMoney = nm;
-			this.fireAdd = fa;
-			this.scoreAdd = sa;
-			this.bombHit = ga;
-			this.time = bm;
+			this.nextMoney = nextMoney;
+			this.fireAdd = fireAdd;
+			this.scoreAdd = scoreAdd;
+			this.bombHit = bombHit;
+			this.time = time;
 		}
 	}
 
