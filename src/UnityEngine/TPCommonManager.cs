@@ -600,11 +600,11 @@ namespace UnityEngine{
 			// The two branches are exclusive: one bonus is set and the other is reset to 1, so
 			// only one of gold or score carries an addition at a time.
 			if(str.Split('|')[0]=="G"){//加金币
-				s_goldAddition=1+(float)float.Parse(str.Split('|')[1], System.Globalization.CultureInfo.InvariantCulture);
+				s_goldAddition=1+float.Parse(str.Split('|')[1], System.Globalization.CultureInfo.InvariantCulture);
 				s_scoreAddition=1;
 			}else if(str.Split('|')[0]=="S"){
 				s_goldAddition=1;
-				s_scoreAddition=1+(float)float.Parse(str.Split('|')[1], System.Globalization.CultureInfo.InvariantCulture);
+				s_scoreAddition=1+float.Parse(str.Split('|')[1], System.Globalization.CultureInfo.InvariantCulture);
 			}
 		}
 		
