@@ -1200,7 +1200,7 @@ public class TPUIManager : MonoBehaviour
         public void OpenInternetWeb(string address)
         {
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject jo = (AndroidJavaObject)jc.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             jo.Call("openweb", address);
         }
 
@@ -1211,7 +1211,7 @@ public class TPUIManager : MonoBehaviour
         public void MySetEmail(string str)
         {
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject jo = (AndroidJavaObject)jc.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             jo.Call("WriteEmailUs", str);
         }
         public delegate void PayReturnHandle(int result, string payCode);
