@@ -101,7 +101,7 @@ public class TPBossPlane : TPEnemyPlane
 	{
 		m_blood -= attack;
 
-		float lv = (float)m_blood/(float) m_allBlood;
+		float lv = (float)m_blood/m_allBlood;
 
 		if(eventHurtForBoss != null)
 		{

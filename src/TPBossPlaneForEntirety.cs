@@ -43,7 +43,7 @@ public class TPBossPlaneForEntirety : TPEnemyPlane
 
 	void OnCutBloodSeconds()
 	{
-		OnBeHitted((int)(m_allBlood/100));
+		OnBeHitted(m_allBlood/100);
 	}
 	protected override void OnBeHitted(int m_attack)
 	{
@@ -58,7 +58,7 @@ public class TPBossPlaneForEntirety : TPEnemyPlane
 
 	void OnHurted()
 	{
-		float lv = (float)m_blood/(float) m_allBlood;
+		float lv = (float)m_blood/m_allBlood;
 		
 		if(m_planeType == E_PLANETYPE.BOSS && eventHurtForBoss != null)
 		{
