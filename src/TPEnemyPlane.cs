@@ -265,7 +265,7 @@ public class TPEnemyPlane : TPPlane
 
 					if(shootSitGO.GetComponent<TPEffect>()!= null)
 					{
-						shootSitGO.GetComponent<TPEffect>().m_effectPlayType = 0;
+						shootSitGO.GetComponent<TPEffect>().m_effectPlayType = TPEffect.E_EffectPlayType.Explode;
 					}
 				}
 			}

@@ -88,7 +88,7 @@ public class TPExploderComponent : MonoBehaviour
 
         if(go.GetComponent<TPEffect>() != null)
         {
-            go.GetComponent<TPEffect>().m_effectPlayType = 0;
+            go.GetComponent<TPEffect>().m_effectPlayType = TPEffect.E_EffectPlayType.Explode;
         }
 
 
