@@ -18,9 +18,7 @@ public class TPBackgroundManager : MonoBehaviour
     //摄像机参数适配
     void AdaptationCamera()
     {
-        float ratio1 = TPCommonManager.s_MyStandardWidth;
-        float ratio2 = TPCommonManager.s_MyStandardHeight;
-        float ratio = ratio1 / ratio2;
+        float ratio = TPCommonManager.s_MyStandardWidth / TPCommonManager.s_MyStandardHeight;
 
         float w = 0;
         float h = 0;
