@@ -24,7 +24,6 @@ public class TPCameraManager : MonoBehaviour
     private void SetCameraSize()//适配时获得竖屏情况下的摄像机尺寸  
     {
 
-        float width = 0;
         float ratio = m_standard_width / m_standard_height;//获得宽高比  
         float ratio2 = m_device_width / m_device_height;//获得手机宽高比  
         // Only screens narrower than the design ratio are changed. The orthographic size becomes
@@ -32,8 +31,7 @@ public class TPCameraManager : MonoBehaviour
         // visible.
         if (ratio2 < ratio)
         {
-            width = ratio / ratio2;
-            this.camera.orthographicSize =  width;
+            this.camera.orthographicSize =  ratio / ratio2;
 
         }
 
