@@ -62,13 +62,11 @@ public class TPEffectManager
 
     private void OnCreatePrefabs(GameObject obj, int num)
     {
-        GameObject eff = null;
         EffectPool em = new EffectPool();
         em.m_prefabs = obj;
         for (int j = 0; j < num; j++)
         {
-            eff = OnCreatePrefabs(obj);
-            em.m_list.Add(eff);
+            em.m_list.Add(OnCreatePrefabs(obj));
         }
         m_listOfEffects.Add(em);
     }
