@@ -122,7 +122,7 @@ public class TPEffectManager
     /// </summary>
     public GameObject OnCreateEffect()
     {
-        GameObject glist;
+        GameObject effect;
         TPEffectComponent tec;
         EffectPool em = null;
         em = m_listOfEffects[0];
@@ -132,8 +132,8 @@ public class TPEffectManager
         }
         for (int i = 0; i < em.m_list.Count; i++)
         {
-            glist = em.m_list[i];
-            tec = glist.GetComponent<TPEffectComponent>();
+            effect = em.m_list[i];
+            tec = effect.GetComponent<TPEffectComponent>();
             if (tec.m_live)
             {
                 continue;
@@ -142,7 +142,7 @@ public class TPEffectManager
 
             tec.OnRestart();
 
-            return glist;
+            return effect;
         }
 
         return null;
@@ -156,7 +156,7 @@ public class TPEffectManager
     public GameObject OnCreateEffect(GameObject obj)
     {
         EffectPool em = null;
-        GameObject glist = null;
+        GameObject effect = null;
         TPEffectComponent tec;
         for (int i= 0; i<m_listOfEffects.Count; i++)
         {
@@ -171,12 +171,12 @@ public class TPEffectManager
             }
             for (int j = 0; j < em.m_list.Count; j++)
             {
-                glist = em.m_list[j];
-                if (glist == null)
+                effect = em.m_list[j];
+                if (effect == null)
                 {
                     continue;
                 }
-                tec = glist.GetComponent<TPEffectComponent>();
+                tec = effect.GetComponent<TPEffectComponent>();
                 if (tec.m_live)
                 {
                     continue;
@@ -185,12 +185,12 @@ public class TPEffectManager
 
                 tec.OnRestart();
 
-                return glist;
+                return effect;
             }
 
-            glist = OnCreatePrefabs(obj);
-            em.m_list.Add(glist);
-            tec = glist.GetComponent<TPEffectComponent>();
+            effect = OnCreatePrefabs(obj);
+            em.m_list.Add(effect);
+            tec = effect.GetComponent<TPEffectComponent>();
             // A freshly created effect starts not live, so this branch is not taken.
             if (tec.m_live)
             {
@@ -200,10 +200,10 @@ public class TPEffectManager
 
             tec.OnRestart();
 
-            return glist;
+            return effect;
         }
 
-        return glist;
+        return effect;
     }
 
 }
