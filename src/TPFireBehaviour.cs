@@ -14,15 +14,15 @@ public class TPFireBehaviour : TPBehaviourTreeNode
         if (m_weapon != null && m_weapon.Length > 0)
         {
             TPWeaponMotion tpmotion = null;
-            Transform weapons = null;
+            Transform weapon = null;
             for (int i = 0; i < m_weapon.Length; i++)
             {
-                weapons = m_weapon[i];
+                weapon = m_weapon[i];
 
-                if (weapons == null)
+                if (weapon == null)
                     continue;
 
-                tpmotion = weapons.GetComponent<TPWeaponMotion>();
+                tpmotion = weapon.GetComponent<TPWeaponMotion>();
                 tpmotion.ManagerWeapon(m_startWeaponType);
 
             }
