@@ -13,7 +13,6 @@ public class TPFireBehaviour : TPBehaviourTreeNode
     {
         if (m_weapon != null && m_weapon.Length > 0)
         {
-            TPWeaponMotion tpmotion = null;
             Transform weapon = null;
             for (int i = 0; i < m_weapon.Length; i++)
             {
@@ -22,8 +21,7 @@ public class TPFireBehaviour : TPBehaviourTreeNode
                 if (weapon == null)
                     continue;
 
-                tpmotion = weapon.GetComponent<TPWeaponMotion>();
-                tpmotion.ManagerWeapon(m_startWeaponType);
+                weapon.GetComponent<TPWeaponMotion>().ManagerWeapon(m_startWeaponType);
 
             }
         }
