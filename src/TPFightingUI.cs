@@ -1043,7 +1043,7 @@ public class TPFightingUI : MonoBehaviour {
 	//Buy supper start
 	private void OnSuper(GameObject go)
 	{	
-		Time.timeScale = (float)TPCommonManager.s_timeScale;
+		Time.timeScale = TPCommonManager.s_timeScale;
 		TPCommonManager.s_isParse = false;
 		TPCommonManager.OnResetOfPlayerData();
 		TPCommonManager.s_bgMusicPath = "UIBg";
@@ -1059,7 +1059,7 @@ public class TPFightingUI : MonoBehaviour {
 	private void OnGoOn(GameObject go)
 	{
 		m_parseUI.transform.localPosition = m_parseFrom;
-		Time.timeScale = (float)TPCommonManager.s_timeScale;
+		Time.timeScale = TPCommonManager.s_timeScale;
 		TPCommonManager.s_isParse = false;
 		m_screen.SetActive(false);
 	}
@@ -1069,7 +1069,7 @@ public class TPFightingUI : MonoBehaviour {
 	//Return
 	private void OnReturn(GameObject go)
 	{
-		Time.timeScale = (float)TPCommonManager.s_timeScale;
+		Time.timeScale = TPCommonManager.s_timeScale;
 		TPCommonManager.s_isParse = false;
 		TPCommonManager.OnResetOfPlayerData();
 		TPCommonManager.s_bgMusicPath = "UIBg";

@@ -41,7 +41,7 @@ public class ZenviRioEndUI : MonoBehaviour
         }
         else
         {
-            Time.timeScale =(float) TPCommonManager.s_timeScale;
+            Time.timeScale =TPCommonManager.s_timeScale;
         }
     }
 
