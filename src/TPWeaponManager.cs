@@ -48,7 +48,7 @@ public class TPWeaponManager : MonoBehaviour
         if (this.name.StartsWith("Player")) 
         {
             //试验阶段
-            TPCommonManager.s_weaponMaxLevel = (ObscuredInt)(m_maxLevel + 1);
+            TPCommonManager.s_weaponMaxLevel = m_maxLevel + 1;
         }
         //武器等级自动变化下一个值
         m_changeEnd = m_changeStart + 1;
@@ -77,7 +77,7 @@ public class TPWeaponManager : MonoBehaviour
         }
 
 
-        m_weaponNowLevel = (int)TPCommonManager.s_playerOfWeapon;
+        m_weaponNowLevel = TPCommonManager.s_playerOfWeapon;
 
 
         Transform weaponLevelObj= this.transform.FindChild("LV" + m_weaponNowLevel);
