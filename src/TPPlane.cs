@@ -156,7 +156,7 @@ public class TPPlane : MonoBehaviour
         {
             // This is the fraction of health lost. With 10 full and 4 left it is 0.6. A full
             // health of 0 gives 0 instead of dividing by zero.
-            animation.m_scaleOfBlood = m_allBlood == 0 ? 0 : (float)(m_allBlood - m_blood) / (float)m_allBlood;
+            animation.m_scaleOfBlood = m_allBlood == 0 ? 0 : (float)(m_allBlood - m_blood) / m_allBlood;
             animation.m_colorIntervalTime = 0.2f;
             animation.e_flashType = E_HurtFlashType.Count;
             animation.PlayFlash(E_HurtFlashType.Count);
