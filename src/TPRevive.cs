@@ -17,11 +17,11 @@ public class TPRevive : MonoBehaviour {
 	{
 		int maxScore = PlayerPrefs.GetInt("UserMaxScore",0);
 
-        TPCommonManager.s_scoresBase = (int)TPCommonManager.s_scores;
+        TPCommonManager.s_scoresBase = TPCommonManager.s_scores;
         TPCommonManager.s_nowgold = 0;
         TPCommonManager.s_scoresAddition = (int)(TPCommonManager.s_scoresBonus_a1 + 0.5f) + TPCommonManager.s_scoreAddOfPet + (int)((TPCommonManager.s_scoreAddition - 1) * 1000 + 0.5f);
 
-        float temp = (float)((int)(TPCommonManager.s_scores) * (1 + ((int)(TPCommonManager.s_scoresAddition) / 1000f)));
+        float temp = (int)(TPCommonManager.s_scores) * (1 + ((int)(TPCommonManager.s_scoresAddition) / 1000f));
 
 
         if (temp >= maxScore)
