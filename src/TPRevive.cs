@@ -21,10 +21,10 @@ public class TPRevive : MonoBehaviour {
         TPCommonManager.s_nowgold = 0;
         TPCommonManager.s_scoresAddition = (int)(TPCommonManager.s_scoresBonus_a1 + 0.5f) + TPCommonManager.s_scoreAddOfPet + (int)((TPCommonManager.s_scoreAddition - 1) * 1000 + 0.5f);
 
-        float temp = (int)(TPCommonManager.s_scores) * (1 + ((int)(TPCommonManager.s_scoresAddition) / 1000f));
+        float finalScore = (int)(TPCommonManager.s_scores) * (1 + ((int)(TPCommonManager.s_scoresAddition) / 1000f));
 
 
-        if (temp >= maxScore)
+        if (finalScore >= maxScore)
         {
             m_info.text = "You have exceeded your best record";
         }else{
