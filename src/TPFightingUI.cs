@@ -358,23 +358,23 @@ public class TPFightingUI : MonoBehaviour {
 	//Get gold
 	private void GetGold()
 	{
-		float bonusSeconds = 1.0f;
+		float bonusRate = 1.0f;
 		// Bursts of fewer than 5 coins score at 1.0x, 5 to 14 at 1.3x, 15 or more at 1.6x: 10
 		// coins worth 20 each give 10*20*1.3 = 260.
 		if(m_countGold<5)
 		{
-			bonusSeconds = 1.0f;
+			bonusRate = 1.0f;
 		}
 		else if(m_countGold<15)
 		{
-			bonusSeconds = 1.3f;	
+			bonusRate = 1.3f;	
 		}
 		else
 		{
-			bonusSeconds = 1.6f;
+			bonusRate = 1.6f;
 		}
 		
-		float scoreLocal = (int)TPCommonManager.s_scoresOfGoldItem*m_countGold*bonusSeconds;
+		float scoreLocal = (int)TPCommonManager.s_scoresOfGoldItem*m_countGold*bonusRate;
 			
 		m_flagGold = false;
 			
@@ -384,7 +384,7 @@ public class TPFightingUI : MonoBehaviour {
 			
 		m_countGold=0;
 			
-		OnShowGold((int)scoreLocal,bonusSeconds);
+		OnShowGold((int)scoreLocal,bonusRate);
 	}
 	
 	//Display scores gained by getting gold
