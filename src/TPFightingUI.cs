@@ -1413,11 +1413,11 @@ public class TPFightingUI : MonoBehaviour {
 		{
 			Debug.Log("gameOver:"+www.text);
 			
-			ZenviRioOverCallBackPara temp = LitJson.JsonMapper.ToObject<ZenviRioOverCallBackPara>(www.text);
+			ZenviRioOverCallBackPara reply = LitJson.JsonMapper.ToObject<ZenviRioOverCallBackPara>(www.text);
 			
 			// Result 1 saves the score as the local best and the name as registered; 2 and 3 show
 			// a message and reopen name input after a second.
-			if(temp.result == 1)
+			if(reply.result == 1)
 			{
 				TPCommonManager.s_ZenviRioManager.OnCreateUI(E_UIType.GAMEENDUI);
 				
@@ -1435,13 +1435,13 @@ public class TPFightingUI : MonoBehaviour {
 				PlayerPrefs.SetString("MyTopName",TPCommonManager.s_playerName);
 				PlayerPrefs.Save();
 			}
-			else if(temp.result == 2)
+			else if(reply.result == 2)
 			{
 				OnShow(2);
 				
 				Invoke("CreateInput",1);
 			}
-			else if(temp.result == 3)
+			else if(reply.result == 3)
 			{
 				OnShow(7);
 				
