@@ -356,8 +356,8 @@ public class TPSkillManager : MonoBehaviour
 			tempBlood = TPCommonManager.s_playerProtectBlood;
 		}
 		//实例化竟然可以改变玩家的实时属性 不合理 通过调用玩家下的子物体 将自身的Active置为true即可
-		GameObject tempPlayer = GameObject.FindWithTag("Player").transform.FindChild("PlayerProtect").gameObject;
-		tempPlayer.SetActive(true);
+		GameObject protectObj = GameObject.FindWithTag("Player").transform.FindChild("PlayerProtect").gameObject;
+		protectObj.SetActive(true);
 		//使其无敌状态
 		TPCommonManager.s_playerProtectBlood = 1000000;
 		//时间与主机等级有关，该值在25以下
@@ -368,7 +368,7 @@ public class TPSkillManager : MonoBehaviour
 		if(tempBlood <= 0)
 		{
 			//修改原始保护罩的属性， 直接Destroy（）会出现null
-			tempPlayer.SetActive(false);
+			protectObj.SetActive(false);
 		}
 	}
 }
