@@ -74,20 +74,20 @@ public class TPPropManager
 	
 	
 	//通过对象池创建对象
-	private void OnCreatePrefabs(GameObject go, int p)
+	private void OnCreatePrefabs(GameObject go, int count)
 	{
 		// One pool per call, so loading the same prefab twice gives two pools and lookups only
 		// ever use the first.
-		PropPool temp = new PropPool();
+		PropPool pool = new PropPool();
 		
-		temp.m_prefabs = go;
+		pool.m_prefabs = go;
 		
-		for (int j = 0; j < p; j++)
+		for (int j = 0; j < count; j++)
 		{
 			GameObject b = Create(go);
-			temp.m_list.Add(b );
+			pool.m_list.Add(b );
 		}
-		m_listOfProps.Add(temp);
+		m_listOfProps.Add(pool);
 	}
 	
 	/// <summary>
@@ -133,9 +133,9 @@ public class TPPropManager
 		
 		
 		// Always takes the second loaded pool, by load order, not by prefab.
-		PropPool temp = m_listOfProps[1];
+		PropPool pool = m_listOfProps[1];
 		
-		List<GameObject> listOfGo = temp.m_list;
+		List<GameObject> listOfGo = pool.m_list;
 		//遍历一次这个预设池 找到有没有抽取过的 (总是从0开始的索引)
 		foreach (GameObject item in listOfGo)
 		{
@@ -153,10 +153,10 @@ public class TPPropManager
 		}
 		
 		// Pool exhausted: grows by one rather than failing.
-		GameObject go = Create(temp.m_prefabs);
+		GameObject go = Create(pool.m_prefabs);
 		go.SetActive(true);
 		go.GetComponent<TPItemShow>().m_flag = true;
-		temp.m_list.Add(go);
+		pool.m_list.Add(go);
 		return go;
 	}
 	
