@@ -192,7 +192,7 @@ namespace UnityEngine
 				GameObject.Destroy(obj);
 				return;
 			}
-			bool mdestroy = false;
+			bool parked = false;
 			for(int k = 0;k < this.m_bulletPool.Count ;k++)
 			{
 				TPBulletPool pool = this.m_bulletPool [k];
@@ -226,14 +226,14 @@ namespace UnityEngine
 						// A parked bullet keeps its parent and its z, so it can be reused in
 						// place.
 						obj.transform.localPosition = new Vector3(-10000,0,obj.transform.localPosition.z);
-						mdestroy = true;
+						parked = true;
 						break;
 					}
 				}
 			}
 			// An object not found in any pool is destroyed, not parked; an enemy bullet handed out
 			// past the pool's cap leaves the alive list first.
-			if(!mdestroy)
+			if(!parked)
 			{
 				TPEnemyPlane enemy = obj.GetComponentInChildren<TPEnemyPlane>();
 				if(enemy)
