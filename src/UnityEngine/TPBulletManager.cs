@@ -154,11 +154,11 @@ namespace UnityEngine
 			}
 			if(!hasPool)
 			{
-				TPBulletPool pool1 = new TPBulletPool();
-				pool1.m_prefab = myPrefab;
-				pool1.m_list = new List<TPBulletMyselfInfo>();
-				pool1.m_list.Add(info);
-				this.m_bulletPool.Add(pool1);
+				TPBulletPool newPool = new TPBulletPool();
+				newPool.m_prefab = myPrefab;
+				newPool.m_list = new List<TPBulletMyselfInfo>();
+				newPool.m_list.Add(info);
+				this.m_bulletPool.Add(newPool);
 			}
 			// The preload path (isUsePool false) stores instances as not alive, so later
 			// CreatBullet calls can reuse them.
