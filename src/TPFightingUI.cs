@@ -358,23 +358,23 @@ public class TPFightingUI : MonoBehaviour {
 	//Get gold
 	private void GetGold()
 	{
-		float bonusSeconds = 1.0f;
+		float bonusRate = 1.0f;
 		// Bursts of fewer than 5 coins score at 1.0x, 5 to 14 at 1.3x, 15 or more at 1.6x: 10
 		// coins worth 20 each give 10*20*1.3 = 260.
 		if(m_countGold<5)
 		{
-			bonusSeconds = 1.0f;
+			bonusRate = 1.0f;
 		}
 		else if(m_countGold<15)
 		{
-			bonusSeconds = 1.3f;	
+			bonusRate = 1.3f;	
 		}
 		else
 		{
-			bonusSeconds = 1.6f;
+			bonusRate = 1.6f;
 		}
 		
-		float scoreLocal = (int)TPCommonManager.s_scoresOfGoldItem*m_countGold*bonusSeconds;
+		float scoreLocal = (int)TPCommonManager.s_scoresOfGoldItem*m_countGold*bonusRate;
 			
 		m_flagGold = false;
 			
@@ -384,7 +384,7 @@ public class TPFightingUI : MonoBehaviour {
 			
 		m_countGold=0;
 			
-		OnShowGold((int)scoreLocal,bonusSeconds);
+		OnShowGold((int)scoreLocal,bonusRate);
 	}
 	
 	//Display scores gained by getting gold
@@ -1043,7 +1043,7 @@ public class TPFightingUI : MonoBehaviour {
 	//Buy supper start
 	private void OnSuper(GameObject go)
 	{	
-		Time.timeScale = (float)TPCommonManager.s_timeScale;
+		Time.timeScale = TPCommonManager.s_timeScale;
 		TPCommonManager.s_isParse = false;
 		TPCommonManager.OnResetOfPlayerData();
 		TPCommonManager.s_bgMusicPath = "UIBg";
@@ -1059,7 +1059,7 @@ public class TPFightingUI : MonoBehaviour {
 	private void OnGoOn(GameObject go)
 	{
 		m_parseUI.transform.localPosition = m_parseFrom;
-		Time.timeScale = (float)TPCommonManager.s_timeScale;
+		Time.timeScale = TPCommonManager.s_timeScale;
 		TPCommonManager.s_isParse = false;
 		m_screen.SetActive(false);
 	}
@@ -1069,7 +1069,7 @@ public class TPFightingUI : MonoBehaviour {
 	//Return
 	private void OnReturn(GameObject go)
 	{
-		Time.timeScale = (float)TPCommonManager.s_timeScale;
+		Time.timeScale = TPCommonManager.s_timeScale;
 		TPCommonManager.s_isParse = false;
 		TPCommonManager.OnResetOfPlayerData();
 		TPCommonManager.s_bgMusicPath = "UIBg";
@@ -1413,11 +1413,11 @@ public class TPFightingUI : MonoBehaviour {
 		{
 			Debug.Log("gameOver:"+www.text);
 			
-			ZenviRioOverCallBackPara temp = LitJson.JsonMapper.ToObject<ZenviRioOverCallBackPara>(www.text);
+			ZenviRioOverCallBackPara reply = LitJson.JsonMapper.ToObject<ZenviRioOverCallBackPara>(www.text);
 			
 			// Result 1 saves the score as the local best and the name as registered; 2 and 3 show
 			// a message and reopen name input after a second.
-			if(temp.result == 1)
+			if(reply.result == 1)
 			{
 				TPCommonManager.s_ZenviRioManager.OnCreateUI(E_UIType.GAMEENDUI);
 				
@@ -1435,13 +1435,13 @@ public class TPFightingUI : MonoBehaviour {
 				PlayerPrefs.SetString("MyTopName",TPCommonManager.s_playerName);
 				PlayerPrefs.Save();
 			}
-			else if(temp.result == 2)
+			else if(reply.result == 2)
 			{
 				OnShow(2);
 				
 				Invoke("CreateInput",1);
 			}
-			else if(temp.result == 3)
+			else if(reply.result == 3)
 			{
 				OnShow(7);
 				

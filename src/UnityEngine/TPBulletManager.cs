@@ -154,11 +154,11 @@ namespace UnityEngine
 			}
 			if(!hasPool)
 			{
-				TPBulletPool pool1 = new TPBulletPool();
-				pool1.m_prefab = myPrefab;
-				pool1.m_list = new List<TPBulletMyselfInfo>();
-				pool1.m_list.Add(info);
-				this.m_bulletPool.Add(pool1);
+				TPBulletPool newPool = new TPBulletPool();
+				newPool.m_prefab = myPrefab;
+				newPool.m_list = new List<TPBulletMyselfInfo>();
+				newPool.m_list.Add(info);
+				this.m_bulletPool.Add(newPool);
 			}
 			// The preload path (isUsePool false) stores instances as not alive, so later
 			// CreatBullet calls can reuse them.
@@ -192,7 +192,7 @@ namespace UnityEngine
 				GameObject.Destroy(obj);
 				return;
 			}
-			bool mdestroy = false;
+			bool parked = false;
 			for(int k = 0;k < this.m_bulletPool.Count ;k++)
 			{
 				TPBulletPool pool = this.m_bulletPool [k];
@@ -226,14 +226,14 @@ namespace UnityEngine
 						// A parked bullet keeps its parent and its z, so it can be reused in
 						// place.
 						obj.transform.localPosition = new Vector3(-10000,0,obj.transform.localPosition.z);
-						mdestroy = true;
+						parked = true;
 						break;
 					}
 				}
 			}
 			// An object not found in any pool is destroyed, not parked; an enemy bullet handed out
 			// past the pool's cap leaves the alive list first.
-			if(!mdestroy)
+			if(!parked)
 			{
 				TPEnemyPlane enemy = obj.GetComponentInChildren<TPEnemyPlane>();
 				if(enemy)
