@@ -1,12 +1,9 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class TPBuyGoldMenu : MonoBehaviour 
 {
     public GameObject[] m_buyBtn;
     public GameObject m_backBtn;
-
-    static Dictionary<string, int> fg;
 
 	// Use this for initialization
 	void Start () {
